@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BulletCounter : MonoBehaviour {
+
+	public static Text Text;
+	void Awake () {
+		Text = GetComponent<Text>();
+	}
+	
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class DisableOnEnable : MonoBehaviour
+{
+    public float time;
+    void OnEnable()
+    {
+        Invoke("Hide", time);
+    }
+
+    void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+}

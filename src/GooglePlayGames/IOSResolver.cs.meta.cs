@@ -1,0 +1,9 @@
+using System.Xml.Serialization;
+using UnityEditor;
+using UnityEngine;
+using UnityEditor.Callbacks;
+using GooglePlayGames.OurUtils;
+
+namespace GooglePlayGames
+{
+}

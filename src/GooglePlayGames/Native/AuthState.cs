@@ -1,0 +1,4 @@
+using Com.Google.Android.Gms.Common.Api;
+
+namespace GooglePlayGames.Native {
+}

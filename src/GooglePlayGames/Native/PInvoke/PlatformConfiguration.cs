@@ -1,0 +1,7 @@
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.Multiplayer;
+using GooglePlayGames.OurUtils;
+
+namespace GooglePlayGames.Native.PInvoke
+{
+}

@@ -1,0 +1,6 @@
+using GooglePlayGames.Native;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.Nearby;
+
+namespace GooglePlayGames {
+}

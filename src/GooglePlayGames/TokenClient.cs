@@ -1,0 +1,6 @@
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.Native.PInvoke;
+
+namespace GooglePlayGames
+{
+}

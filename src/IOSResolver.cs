@@ -1,0 +1,5 @@
+using System.Xml.Serialization;
+using UnityEditor;
+using UnityEngine;
+using UnityEditor.Callbacks;
+using GooglePlayGames.OurUtils;

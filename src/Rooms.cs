@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Rooms: MonoBehaviour {
+
+	void Start () {
+		
+	}
+
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace SubjectNerd.Utilities
+{
+  public class EditScriptableAttribute : PropertyAttribute
+  {
+  }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class bllalsdfs : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
