@@ -904,6 +904,10 @@ public class ItemTrash : MonoBehaviour
 
 #endregion
 #region Slots
+public interface ISwitchableSlot { }
+public interface IStockable { }
+public interface IBlockDrop { }
+
 [Serializable]
 public class SlotData
 {

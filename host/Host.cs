@@ -1,0 +1,159 @@
+// The host does the engine's part for the game: it starts the Loading scene, runs frames at a fixed step,
+// turns typed commands into the player's input (clicks, drags, keys) and prints what the screen holds.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Host
+{
+    public const float Step = 0.02f;
+
+    public static void Boot()
+    {
+        Engine.Reset();
+        Scenes.Register();
+        Engine.Start("Loading");
+    }
+
+    public static void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds / Step) && !Engine.QuitRequested; i++) Engine.Frame(Step);
+    }
+
+    /// <summary>The active object of that name; "name#2" is the second of several.</summary>
+    public static GameObject Find(string name)
+    {
+        string[] parts = name.Split('#');
+        int nth = parts.Length > 1 ? int.Parse(parts[1]) : 1;
+        return Ordered().Where(g => g.name == parts[0]).Skip(nth - 1).FirstOrDefault();
+    }
+
+    static IEnumerable<GameObject> Ordered() =>
+        Engine.AllObjects.Where(g => g.transform.parent == null).SelectMany(g => g.GetComponentsInChildren<Transform>()).Select(t => t.gameObject);
+
+    static List<GameObject> Chain(GameObject go)
+    {
+        var list = new List<GameObject>();
+        for (Transform t = go?.transform; t != null; t = t.parent) list.Add(t.gameObject);
+        return list;
+    }
+
+    static void Each<T>(GameObject go, Action<T> act)
+    {
+        foreach (T h in go.GetComponents<T>()) if (h is Behaviour b && b.isActiveAndEnabled) act(h);
+    }
+
+    public static string Click(string name)
+    {
+        GameObject go = Find(name);
+        if (go == null) return "no active object named " + name;
+        SetMouse(go.transform.position);
+        var data = new PointerEventData { hovered = Chain(go) };
+        Each<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+        foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" }) Engine.SendMessage(go, message);
+        Engine.Frame(Step);
+        return "clicked " + name;
+    }
+
+    /// <summary>Drags from one object onto another, or onto a world point "x,y" (how the player aims on the playground).</summary>
+    public static string Drag(string from, string to)
+    {
+        GameObject source = Find(from);
+        if (source == null) return "no active object named " + from;
+        GameObject target;
+        Vector3 point;
+        string[] xy = to.Split(',');
+        if (xy.Length == 2)
+        {
+            point = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0);
+            target = Ordered().FirstOrDefault(g => g.activeInHierarchy && g.GetComponents<IDropHandler>().Length > 0
+                && g.GetComponents<BoxCollider2D>().Any(c => Inside(c, point)));
+        }
+        else
+        {
+            target = Find(to);
+            if (target == null) return "no active object named " + to;
+            point = target.transform.position;
+        }
+        var data = new PointerEventData { pointerDrag = source };
+        SetMouse(source.transform.position);
+        Each<IBeginDragHandler>(source, h => h.OnBeginDrag(data));
+        Engine.Frame(Step);
+        SetMouse(point);
+        data.hovered = Chain(target);
+        for (int i = 0; i < 10; i++)
+        {
+            Each<IDragHandler>(source, h => h.OnDrag(data));
+            Engine.Frame(Step);
+        }
+        if (target != null) Each<IDropHandler>(target, h => h.OnDrop(data));
+        Each<IEndDragHandler>(source, h => h.OnEndDrag(data));
+        Engine.Frame(Step);
+        return "dragged " + from + " to " + (target != null ? target.name : to);
+    }
+
+    static bool Inside(BoxCollider2D c, Vector3 p)
+    {
+        Vector3 centre = c.transform.position, s = c.transform.lossyScale;
+        return Math.Abs(p.x - centre.x) <= c.size.x * s.x / 2 && Math.Abs(p.y - centre.y) <= c.size.y * s.y / 2;
+    }
+
+    static void SetMouse(Vector3 world)
+    {
+        Camera cam = Camera.main;
+        if (cam == null) return;
+        float unit = cam.orthographicSize * 2 / UnityEngine.Screen.height;
+        Vector3 c = cam.transform.position;
+        Engine.SetMouse(new Vector3((world.x - c.x) / unit + UnityEngine.Screen.width / 2f, (world.y - c.y) / unit + UnityEngine.Screen.height / 2f, 0));
+    }
+
+    public static string Key(string key)
+    {
+        if (!Enum.TryParse(key, true, out KeyCode code)) return "no key " + key;
+        Engine.PressKey(code);
+        Engine.Frame(Step);
+        return "pressed " + code;
+    }
+
+    /// <summary>The active objects with their texts, positions and states.</summary>
+    public static string Screen()
+    {
+        var sb = new StringBuilder();
+        sb.AppendLine($"== scene {SceneManager.GetActiveScene().name}, {Time.time:0.00} s");
+        foreach (GameObject g in Ordered().Where(g => g.activeInHierarchy))
+        {
+            string line = Describe(g);
+            if (line != null) sb.AppendLine(new string(' ', Math.Min(Chain(g).Count - 1, 4) * 2) + line);
+        }
+        foreach (string label in Engine.GuiLabels) sb.AppendLine("gui: " + label);
+        if (Backpack.main) sb.AppendLine("backpack " + (Backpack.isHidden ? "closed" : "open") + (Backpack.isFixed ? ", fixed" : ""));
+        return sb.ToString().TrimEnd();
+    }
+
+    static string At(GameObject g) => string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##})", g.transform.position.x, g.transform.position.y);
+
+    static string Describe(GameObject g)
+    {
+        var parts = new List<string>();
+        if (g.GetComponent<Text>() is Text t && t.text != "") parts.Add("\"" + t.text + "\"");
+        if (g.GetComponent<Button>() is Button b) parts.Add(b.IsInteractable() ? "button" : "button (disabled)");
+        if (g.GetComponent<Toggle>() is Toggle tg) parts.Add((tg.isOn ? "toggle on" : "toggle off") + (tg.IsInteractable() ? "" : " (locked)"));
+        if (g.GetComponent<Scrollbar>() is Scrollbar sc) parts.Add(string.Format(CultureInfo.InvariantCulture, "bar {0:0.00}", sc.size));
+        if (g.GetComponent<ItemMB>() is ItemMB item && item.dropD != null) parts.Add(item.dropD.title + " x" + item.count);
+        if (g.GetComponent<Turret>() is Turret tu) parts.Add(tu.turretState + At(g));
+        if (g.GetComponent<ThingMB>() is ThingMB th && !(th is SolidThing && !(th is SolidThingBreakable)))
+            parts.Add((th is BlockMB bm && bm.blockD != null ? bm.blockD.title : th.GetType().Name) + " hp " + th.hp + At(g));
+        if (g.GetComponent<BulletBall>() is BulletBall ball) parts.Add("ball" + At(g));
+        if (g.GetComponent<Drop>() is Drop d) parts.Add("drop " + d.dropD?.title + At(g));
+        if (g.GetComponent<LineRenderer>() is LineRenderer lr && lr.enabled && lr.positionCount > 1)
+            parts.Add("aim " + string.Join(" ", Enumerable.Range(0, lr.positionCount).Select(i => string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##})", lr.GetPosition(i).x, lr.GetPosition(i).y))));
+        if (g.GetComponent<TextMesh>() is TextMesh tm && tm.text != "" && g.GetComponent<SolidThingBreakable>() == null) parts.Add("\"" + tm.text + "\"" + At(g));
+        return parts.Count == 0 ? null : g.name + ": " + string.Join(", ", parts);
+    }
+}
