@@ -897,6 +897,7 @@ public class ItemTrash : MonoBehaviour
             item.count = 0;
             item.imageGO.gameObject.SetActive(false);
             item.textGO.gameObject.SetActive(false);
+            item.slot.SaveSlot();
             Destroy(this);
         }
     }
@@ -1121,6 +1122,7 @@ public class SlotMB : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
                     first.PutNullDropD();
                     first.slot.UpdateItemAndSlot();
                     second.slot.UpdateItemAndSlot();
+                    second.gameObject.AddComponent<ItemTrash>();
                     ParentSelectors();
                     return;
                 }
