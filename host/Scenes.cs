@@ -373,6 +373,9 @@ public static class Scenes
         tree.AddComponent<GridLayoutScript>().canvas = canvas.GetComponent<RectTransform>();
         tree.GetComponent<GridLayoutScript>().col = 4;
         tree.GetComponent<GridLayoutScript>().row = 2;
+        GameObject craftGo = Obj("CraftPanel", skills.transform, 0, 0, 0);
+        Sprite(Obj("CraftBackground", craftGo.transform), "craftbg");
+        CraftPanel craftPanel = craftGo.AddComponent<CraftPanel>();
         var treeSlots = new List<AbilitieTreeSlot>();
         foreach (CraftD craft in Content.Crafts)
         {
@@ -387,9 +390,6 @@ public static class Scenes
             t.onValueChanged.AddListener(_ => s.Click());
             treeSlots.Add(s);
         }
-        GameObject craftGo = Obj("CraftPanel", skills.transform, 0, 0, 0);
-        Sprite(Obj("CraftBackground", craftGo.transform), "craftbg");
-        CraftPanel craftPanel = craftGo.AddComponent<CraftPanel>();
         craftPanel.firstSelectedAbility = treeSlots[0];
         craftPanel.selector = Picture("SkillSelector", skills.transform, "selector").transform;
         craftPanel.slotSample = Prefab("CraftSlot");

@@ -145,6 +145,7 @@ public class ItemTests
         Host.Click("BackpackButton");
         Host.Click("SkillsButton");
         Assert.False(Enabled("Skill_luckyMelting"));
+        Assert.Equal("LVL 2", Play.Text("SkillLevel#6"));
         Host.Click("Skill_luckyMelting");
         Assert.False(Play.Find("Skill_luckyMelting").GetComponent<Toggle>().isOn);
 
