@@ -25,7 +25,6 @@ public class LevelManager : MonoBehaviour
     public void RestartProgress()
     {
 		SaveLoad.Instance.RestartProgress ();
-        EventManager.OnRestart.Invoke();
 	}
 
 	void Awake()

@@ -70,9 +70,7 @@ public class SaveLoad : MonoBehaviour
         Saver.DeleteFile(DataFileName_Blocks);
         this.loadingData = new LoadingData();
         this.LoadGame();
-        this.Save();
         SceneManager.LoadScene("Loading");
-        EventManager.OnRestart.Invoke();
     }
     #endregion
     #region Saver and Loader
@@ -134,7 +132,7 @@ public class SaveLoad : MonoBehaviour
 
     void Update()
     {
-        AutoSaveCheck();
+        AutoSave();
     }
 
     void OnApplicationQuit()
