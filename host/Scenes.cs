@@ -413,8 +413,8 @@ public static class Scenes
         Label("NewLevelText", levelUp.transform, "A NEW SKILL AND NEW TYPES OF RESOURCES ARE AVAILABLE", true);
         Press("CloseLevelUpButton", levelUp.transform, () => levelUp.SetActive(false), "CLOSE");
         levelUp.AddComponent<BlackBGCloser>().objToHide = levelUp;
-        levelUp.AddComponent<SoundVolumeDown>();
         levelUp.SetActive(false);
+        levelUp.AddComponent<SoundVolumeDown>();
         craftPanel.levelUpPanel = levelUp;
 
         // Wheel of fortune.

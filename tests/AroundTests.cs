@@ -172,6 +172,15 @@ public class AroundTests
         Assert.Equal("Music1", music.clip.name);
         Host.Wait(60);
         Assert.Equal("Music2", music.clip.name);
+        Assert.Equal(1, music.volume);
+        Host.Click("SkillsButton");
+        GameObject levelUp = UnityEngine.Object.FindObjectOfType<CraftPanel>().levelUpPanel;
+        levelUp.SetActive(true);
+        Assert.Equal(0.2f, music.volume, 3);
+        Host.Wait(8);
+        Assert.Equal(1, music.volume);
+        Host.Key("Escape");
+        Assert.False(levelUp.activeSelf);
         Host.Click("OptionsButton");
         Host.Click("MusicToggle");
         Host.Click("SfxToggle");

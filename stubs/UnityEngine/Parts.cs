@@ -249,7 +249,8 @@ namespace UnityEngine
     {
         float playingUntil = -1;
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1;
+        float vol = 1;
+        public float volume { get => vol; set => vol = Math.Clamp(value, 0, 1); }
         public float pitch { get; set; } = 1;
         public bool mute { get; set; }
         public bool loop { get; set; }
