@@ -1,6 +1,7 @@
 /*
  * Plays sound effects across scenes, gated by the player's SFX toggle. Awake keeps this object
- * through scene loads, makes the first instance the shared one and destroys any later copy. It
+ * through scene loads, makes the first instance the shared one and destroys any later copy (which
+ * first hands it the current data's SFX toggle, new after a progress restart). It
  * also copies the inspector theme into a static field, so static and instance callers read the
  * same clips and volumes. Start looks up the music and SFX toggles by name and has the music
  * manager apply its state. The static overloads play on a source the caller passes in; the
@@ -31,6 +32,7 @@ public class SoundManager : MonoBehaviour
         }
         else if (instance != this)
         {
+            instance.sfxToggle = ToggleData.GetDataByName("SFX");
             Destroy(gameObject);
         }
 

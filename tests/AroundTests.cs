@@ -79,6 +79,7 @@ public class AroundTests
         Host.Wait(6);
         Engine.Pause(true);
         Host.Click("OptionsButton");
+        Host.Click("SfxToggle");
         Host.Click("RestartProgressButton");
         Assert.False(File.Exists(SaveFile));
         Host.Wait(1);
@@ -86,6 +87,9 @@ public class AroundTests
         Assert.Equal("1/1", Play.Text("ScoreText"));
         Assert.Equal(new Vector3(4, 0, 0), Turret.instance.transform.position);
         Assert.DoesNotContain(Backpack.main.slots, s => s.item.count > 0);
+        Engine.Sounds.Clear();
+        Host.Drag("InventorySlot1", "InventorySlot2");
+        Assert.NotEmpty(Engine.Sounds);
         Assert.Empty(Engine.Errors);
     }
 
