@@ -40,10 +40,12 @@ public class AroundTests
         string blocks = string.Join(";", UnityEngine.Object.FindObjectsOfType<BlockMB>().Select(b => b.transform.position + "" + b.hp).OrderBy(s => s));
         string items = string.Join(";", Backpack.main.slots.Where(s => s.item.count > 0).Select(s => s.id + s.item.dropD.title + s.item.count));
         Vector3 turret = Turret.instance.transform.position;
+        HPBar.hpBarInstance.HP = 7;
         Application.Quit();
         Play.Start(keepSave: true);
         Assert.Equal("2/2", Play.Text("ScoreText"));
         Assert.Equal("Волна:", Play.Text("WaveTitle"));
+        Assert.Equal("7", Play.Text("HPText"));
         Assert.Equal(turret, Turret.instance.transform.position);
         Assert.Equal(blocks, string.Join(";", UnityEngine.Object.FindObjectsOfType<BlockMB>().Select(b => b.transform.position + "" + b.hp).OrderBy(s => s)));
         Assert.Equal(items, string.Join(";", Backpack.main.slots.Where(s => s.item.count > 0).Select(s => s.id + s.item.dropD.title + s.item.count)));

@@ -14,5 +14,7 @@ public class LanguageTests
         Host.Click("OptionsButton");
         Host.Click("LanguageButton1");
         Assert.Equal("OPTIONS", Play.Text("OptionsTitle"));
+        Host.Key("Alpha3");
+        Assert.Equal("選項", Play.Text("OptionsTitle"));
     }
 }
