@@ -25,6 +25,7 @@ public class LevelManager : MonoBehaviour
     public void RestartProgress()
     {
 		SaveLoad.Instance.RestartProgress ();
+		isDead = false;
 	}
 
 	void Awake()

@@ -79,6 +79,7 @@ public class AroundTests
         Play.Start();
         Host.Drag("Playground", "2,8");
         Host.Wait(6);
+        HPBar.hpBarInstance.HP = 0;
         Engine.Pause(true);
         Host.Click("OptionsButton");
         Host.Click("SfxToggle");
@@ -87,6 +88,7 @@ public class AroundTests
         Host.Wait(1);
         Assert.Equal("Main", SceneManager.GetActiveScene().name);
         Assert.Equal("1/1", Play.Text("ScoreText"));
+        Assert.False(LevelManager.isDead);
         Assert.Equal(new Vector3(4, 0, 0), Turret.instance.transform.position);
         Assert.DoesNotContain(Backpack.main.slots, s => s.item.count > 0);
         Engine.Sounds.Clear();
