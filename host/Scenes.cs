@@ -253,7 +253,7 @@ public static class Scenes
         Sprite(turret.nextPosObj, "nextpos");
         turret.ballSprite = Content.Art("ball");
         turret.ballSpriteCriticalStrike = Content.Art("ballcritical");
-        turret.lazerGO = Obj("LaserModule", turretGo.transform);
+        turret.lazerGO = Obj("LaserModule", turret.gun.transform);
         turret.lazerGO.AddComponent<LaserRayElement>();
         turret.lazerGO.AddComponent<DisableOnEnable>().time = 0.5f;
         turret.lazerGO.AddComponent<Animation>().clip = new AnimationClip { name = "Laser" };

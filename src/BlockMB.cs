@@ -63,6 +63,7 @@ public class BlockMB : SolidThingBreakable
         TextSpawner.go = textObject;
         TextSpawner.Spawn(transform.position - Vector3.up);
         HPBar.hpBarInstance.HP--;
+        HpScore.hpScore.MinusHP();
         DestroyVisual();
     }
 

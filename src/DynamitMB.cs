@@ -8,8 +8,6 @@ public class DynamitMB : SolidThingBreakable
     void Start()
     {
         base.Start();
-
-        BlockCreator.instance.blocks.Add(gameObject);
     }
 
     public void Explode()

@@ -87,7 +87,7 @@ public class Game : MonoBehaviour
     }
     public void ReportScore(int score)//we might not need this 
     {
-        Social.ReportScore(score, "YOUR_LEADERBOARD_ID", success =>
+        Social.ReportScore(score, GPGSIds.leaderboard_hard_working_miner, success =>
         {
             Debug.Log("Rported highscore" + success.ToString());
         });

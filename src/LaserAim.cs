@@ -48,7 +48,7 @@ public class LaserAim : MonoBehaviour
 
 			for (int i = 1; i < hitsN; i++)
 			{
-				hits[i] = CastHit (hitsPosition[i], Vector2.Reflect(Turret.instance.direction, hits[i-1].normal));
+				hits[i] = CastHit (hitsPosition[i], Vector2.Reflect(hitsPosition[i] - hitsPosition[i-1], hits[i-1].normal));
 				hitsPosition[i+1] = MinusRadius(hitsPosition[i], hits[i].point, hits[i].normal);
 			}
 

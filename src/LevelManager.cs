@@ -59,7 +59,7 @@ public class LevelManager : MonoBehaviour
 		switch (WaveLevel)
 		{
 		case 20:
-			Game.instance.UnlockAchievement ("ACHIEVEMENT_ID_PLACEHOLDER");
+			Game.instance.UnlockAchievement (GPGSIds.achievement_junior_miner);
 			break;
 		}
 

@@ -68,7 +68,7 @@ public class Turret : MonoBehaviour {
   public void LoadTurret () {
     PowerUpHP = SaveLoad.Instance.loadingData.levelData.ballsCount;
     Vector3 pos = SaveLoad.Instance.loadingData.levelData.playerPos.V3;
-    transform.position = pos;
+    transform.position = NextPoint = pos;
     nextPosObj.transform.position = new Vector3 (pos.x, pos.y, nextPosObj.transform.position.z);
   }
 
