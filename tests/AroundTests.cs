@@ -228,8 +228,8 @@ public class AroundTests
         Assert.Equal("true", Play.Text("LeaderLabel"));
         Host.Click("AchievementsButton");
         for (int i = 0; i < 18; i++) Host.Key("Z");
-        Assert.Equal(20, PlayGamesPlatform.Instance.Scores["YOUR_LEADERBOARD_ID"]);
-        Assert.Equal(100, PlayGamesPlatform.Instance.Achievements["ACHIEVEMENT_ID_PLACEHOLDER"]);
+        Assert.Equal(20, PlayGamesPlatform.Instance.Scores[GPGSIds.leaderboard_hard_working_miner]);
+        Assert.Equal(100, PlayGamesPlatform.Instance.Achievements[GPGSIds.achievement_junior_miner]);
     }
 
     [Fact]
