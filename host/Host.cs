@@ -126,7 +126,9 @@ public static class Host
     {
         var sb = new StringBuilder();
         sb.AppendLine($"== scene {SceneManager.GetActiveScene().name}, {Time.time:0.00} s");
-        foreach (GameObject g in Ordered().Where(g => g.activeInHierarchy))
+        // Panels that the game hides by moving them off the canvas (backpack, smelter) aren't on the screen.
+        foreach (GameObject g in Ordered().Where(g => g.activeInHierarchy && !(g.transform is RectTransform
+            && (Math.Abs(g.transform.position.x) >= 1000 || Math.Abs(g.transform.position.y) >= 1200))))
         {
             string line = Describe(g);
             if (line != null) sb.AppendLine(new string(' ', Math.Min(Chain(g).Count - 1, 4) * 2) + line);
