@@ -251,6 +251,7 @@ public static class Scenes
         Sprite(turret.gun, "gun").gameObject.AddComponent<SpriteFixedSize>().targetHeight = 1;
         turret.nextPosObj = Obj("NextPosition", null, 4, 0, 0.5f);
         Sprite(turret.nextPosObj, "nextpos");
+        turret.nextPosObj.AddComponent<Rotate>().rotateVector = new Vector3(0, 0, 2);
         turret.ballSprite = Content.Art("ball");
         turret.ballSpriteCriticalStrike = Content.Art("ballcritical");
         turret.lazerGO = Obj("LaserModule", turret.gun.transform);
@@ -265,6 +266,7 @@ public static class Scenes
         GameObject boy = Obj("Boy", turretGo.transform, -0.6f, 0);
         Sprite(boy, "boy").gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "Aim", length = 0.5f };
         boy.AddComponent<BoyAnimatin>();
+        boy.AddComponent<SpritePicker>().atlas = atlas.player;
 
         Wall("LeftWall", 0, 4.5f, 1, 11);
         Wall("RightWall", 8, 4.5f, 1, 11);
@@ -302,6 +304,7 @@ public static class Scenes
         Button storm = Blink(Press("StormAdButton", right.transform, null, "Destroy 20% blocks"));
         storm.gameObject.AddComponent<UnityAdsButtonStorm>();
         Button inventoryButton = Blink(Press("BackpackButton", right.transform, null));
+        inventoryButton.gameObject.AddComponent<ImageSprite>();
         GameObject smelterButton = Press("SmelterButton", right.transform, null).gameObject;
         Button skillsButton = Blink(Press("SkillsButton", right.transform, null));
         skillsButton.gameObject.AddComponent<RightPanelButtonsGlow>();
@@ -349,6 +352,10 @@ public static class Scenes
         DropCatcher dropCatcher = catcher.AddComponent<DropCatcher>();
         dropCatcher.clips = new[] { Content.Clip("Catch1"), Content.Clip("Catch2") };
         catcher.AddComponent<BackpackAudio>();
+        Sprite(catcher, "chest");
+        SpriteButton chest = catcher.AddComponent<SpriteButton>();
+        chest.OnClickEvent = new OtherEvents { events = new UnityEngine.Events.UnityEvent() };
+        chest.OnClickEvent.events.AddListener(backpack.ShowHideInventory);
 
         // Smelter panel with ore, fuel and product slots.
         GameObject smelterGo = Ui("SmelterPanel", ui, 0, 300);

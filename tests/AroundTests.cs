@@ -269,6 +269,18 @@ public class AroundTests
     }
 
     [Fact]
+    public void TheChestSpriteButtonOpensTheBackpackAndComesBackUnpressed()
+    {
+        Play.Start();
+        SpriteRenderer chest = Play.Find("DropCatcher").GetComponent<SpriteRenderer>();
+        Sprite original = chest.sprite;
+        Host.Click("DropCatcher");
+        Assert.False(Backpack.isHidden);
+        Assert.Same(original, chest.sprite);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void PublicHelpers()
     {
         var d = new SerializableDictionary<string, int> { ["a"] = 1, ["b"] = 2 };
