@@ -339,6 +339,8 @@ public static class Scenes
         Press("SplitButton", backpackGo.transform, backpack.SepareteSlot);
         Press("CloseBackpackButton", backpackGo.transform, backpack.Close);
         backpackGo.AddComponent<BackPackSlotsHider>();
+        backpackGo.AddComponent<BackpackAudio>();
+        backpackGo.AddComponent<SFX>();
         mining.onValueChanged.AddListener(on => backpack.SetFix(!on));
 
         GameObject chaser = Ui("ItemChaser", ui);
@@ -351,7 +353,6 @@ public static class Scenes
         Audio(catcher);
         DropCatcher dropCatcher = catcher.AddComponent<DropCatcher>();
         dropCatcher.clips = new[] { Content.Clip("Catch1"), Content.Clip("Catch2") };
-        catcher.AddComponent<BackpackAudio>();
         Sprite(catcher, "chest");
         SpriteButton chest = catcher.AddComponent<SpriteButton>();
         chest.OnClickEvent = new OtherEvents { events = new UnityEngine.Events.UnityEvent() };
