@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -143,7 +144,7 @@ public static class Host
     static string Describe(GameObject g)
     {
         var parts = new List<string>();
-        if (g.GetComponent<Text>() is Text t && t.text != "") parts.Add("\"" + t.text + "\"");
+        if (g.GetComponent<Text>() is Text t && t.text != "") parts.Add("\"" + Regex.Replace(t.text, "<[^>]*>", "") + "\"");
         if (g.GetComponent<Button>() is Button b) parts.Add(b.IsInteractable() ? "button" : "button (disabled)");
         if (g.GetComponent<Toggle>() is Toggle tg) parts.Add((tg.isOn ? "toggle on" : "toggle off") + (tg.IsInteractable() ? "" : " (locked)"));
         if (g.GetComponent<Scrollbar>() is Scrollbar sc) parts.Add(string.Format(CultureInfo.InvariantCulture, "bar {0:0.00}", sc.size));

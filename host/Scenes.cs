@@ -318,7 +318,7 @@ public static class Scenes
         backpack.dataBase = Content.Items.ToList();
         backpack.data = new List<SlotData>();
         backpack.slotsGroup = Ui("Slots", backpackGo.transform);
-        backpack.slotsGroup.AddComponent<GridLayoutGroup>().padding = new RectOffset(10, 10, 10, 10);
+        backpack.slotsGroup.AddComponent<GridLayoutGroup>().cellSize = Vector2.one;
         backpack.slotsGroup.AddComponent<GridResizer>();
         backpack.blockedSlotsGroup = Ui("BlockedSlots", backpackGo.transform);
         backpack.slotSample = Prefab("InventorySlot");
