@@ -82,7 +82,7 @@ public static class Host
             if (target == null) return "no active object named " + to;
             point = target.transform.position;
         }
-        var data = new PointerEventData { pointerDrag = source };
+        var data = new PointerEventData();
         SetMouse(source.transform.position);
         Each<IBeginDragHandler>(source, h => h.OnBeginDrag(data));
         Engine.Frame(Step);

@@ -273,7 +273,7 @@ public static class Scenes
         Wall("Ceiling", 4, 9.5f, 9, 1);
         GameObject floor = Obj("Floor", null, 4, -3, 0, 10);
         Box(floor, 20, 1);
-        floor.AddComponent<Rigidbody2D>().isKinematic = true;
+        floor.AddComponent<Rigidbody2D>();
         floor.AddComponent<Test1>();
 
         GameObject playground = Obj("Playground", null, 4, 4, 0, 5);

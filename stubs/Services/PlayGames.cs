@@ -89,10 +89,7 @@ namespace GooglePlayGames.BasicApi.Nearby
 
 namespace GooglePlayGames.OurUtils
 {
-    public static class Logger
-    {
-        public static void d(string msg) => Debug.Log("[Play Games] " + msg);
-    }
+    public static class Logger { }
 }
 
 namespace GooglePlayGames.Native

@@ -309,7 +309,6 @@ namespace UnityEngine
             invokes.Add(new InvokeCall { owner = owner, method = method, due = Time.time + time, repeat = repeat });
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour owner, string method) => invokes.Any(i => i.owner == (object)owner && i.method == method);
 
         static void RunInvokes()
         {
@@ -422,8 +421,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float fixedDeltaTime => deltaTime;
-        public static int frameCount => Engine.frameCount;
     }
 
     public static class Input
@@ -461,7 +458,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
@@ -509,8 +505,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (UnityAction c in calls.ToList()) if (Alive(c)) c(); }
     }
 
@@ -518,8 +512,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToList()) if (Alive(c)) c(arg0); }
     }
 }

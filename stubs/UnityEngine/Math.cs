@@ -124,22 +124,6 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) => AxisAngle(0, 1, 0, y) * AxisAngle(1, 0, 0, x) * AxisAngle(0, 0, 1, z);
         public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                // Rotation matrix entries of this quaternion, read back as Ry * Rx * Rz.
-                float m00 = 1 - 2 * (y * y + z * z), m01 = 2 * (x * y - w * z), m02 = 2 * (x * z + w * y);
-                float m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z), m12 = 2 * (y * z - w * x), m22 = 1 - 2 * (x * x + y * y);
-                float sx = Mathf.Clamp(-m12, -1f, 1f), ex, ey, ez;
-                ex = (float)Math.Asin(sx);
-                if (Math.Abs(sx) < 0.99999f) { ey = (float)Math.Atan2(m02, m22); ez = (float)Math.Atan2(m10, m11); }
-                else { ey = (float)Math.Atan2(sx > 0 ? m01 : -m01, m00); ez = 0; }
-                return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-            }
-        }
-        static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; return a >= 360f || a == 0f ? 0f : a; }
-
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
             a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -200,7 +184,6 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Infinity = float.PositiveInfinity;
-        public static readonly float Epsilon = float.Epsilon;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
 
@@ -208,7 +191,6 @@ namespace UnityEngine
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
-        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Abs(float f) => Math.Abs(f);
         public static int Abs(int i) => Math.Abs(i);
         public static float Min(float a, float b) => a < b ? a : b;
@@ -221,13 +203,8 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
         public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
-        public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8);
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
         public static float Floor(float f) => (float)Math.Floor(f);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static int RoundToInt(float f) => (int)Math.Round(f);
-        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-        public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
         public static float MoveTowards(float current, float target, float maxDelta) =>
             Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
     }
@@ -281,14 +258,6 @@ namespace UnityEngine
             {
                 float z = Range(-1f, 1f), phi = Range(0f, 2f * Mathf.PI), s = Mathf.Sqrt(Math.Max(0f, 1f - z * z));
                 return new Vector3(s * Mathf.Cos(phi), s * Mathf.Sin(phi), z);
-            }
-        }
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float r = Mathf.Sqrt(value), phi = Range(0f, 2f * Mathf.PI);
-                return new Vector2(r * Mathf.Cos(phi), r * Mathf.Sin(phi));
             }
         }
     }
@@ -350,11 +319,6 @@ namespace UnityEngine
         public Keyframe[] keys { get; set; }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
 
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
-        {
-            float s = t1 != t0 ? (v1 - v0) / (t1 - t0) : 0f;
-            return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0));
-        }
         public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) =>
             new AnimationCurve(new Keyframe(t0, v0, 0, 0), new Keyframe(t1, v1, 0, 0));
 
@@ -380,27 +344,12 @@ namespace UnityEngine
         public Vector3 center, extents;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
         public Vector3 size => extents * 2f;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
-        public bool Contains(Vector3 p)
-        {
-            Vector3 lo = min, hi = max;
-            return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-        }
     }
 
     public struct Rect
     {
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public float xMin => x;
-        public float yMin => y;
-        public float xMax => x + width;
-        public float yMax => y + height;
-        public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
-        public Vector2 size => new Vector2(width, height);
-        public Vector2 position => new Vector2(x, y);
-        public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
     }
 
     public class RectOffset

@@ -57,14 +57,12 @@ namespace UnityEngine
         internal bool activeSelfState = true, dontDestroy, isPrefab;
         internal Transform transformRef;
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] types)
+        public GameObject(string name)
         {
             this.name = name;
             transformRef = new Transform();
             Attach(transformRef);
             Engine.Register(this);
-            foreach (Type t in types) AddComponent(t);
         }
 
         public Transform transform => transformRef;
@@ -87,8 +85,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true))
-                foreach (Type need in new[] { r.m_Type0, r.m_Type1 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
+                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             if (type == typeof(RectTransform)) return ReplaceTransform();
             var c = (Component)Activator.CreateInstance(type);
             Attach(c);
@@ -140,8 +137,6 @@ namespace UnityEngine
             }
             return default;
         }
-
-        public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
     }
 
     public class Component : Object
@@ -180,13 +175,11 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
     }
 
     public class Transform : Component, IEnumerable
@@ -206,7 +199,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value; }
         public Vector3 localScale { get => localScl; set => localScl = value; }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
         public Transform parent { get => parentT; set => SetParent(value); }
         public Transform root => parentT == null ? this : parentT.root;
         public int childCount => children.Count;
@@ -219,18 +211,14 @@ namespace UnityEngine
             get => parentT == null ? localRot : parentT.rotation * localRot;
             set => localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 position
         {
             get => parentT == null ? localPos : parentT.TransformPoint(localPos);
             set => localPos = parentT == null ? value : parentT.InverseTransformPoint(value);
         }
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 TransformVector(Vector3 v) => rotation * Vector3.Scale(lossyScale, v);
-        public Vector3 TransformDirection(Vector3 v) => rotation * v;
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
@@ -240,7 +228,6 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulers) => localRot = localRot * Quaternion.Euler(eulers);
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Translate(Vector3 translation) => position += rotation * translation;
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -268,25 +255,19 @@ namespace UnityEngine
             parentT.children.Remove(this);
             parentT.children.Insert(Math.Min(index, parentT.children.Count), this);
         }
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
-
-        public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
     }
 
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
+        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
     public class PropertyAttribute : Attribute { public int order { get; set; } }
     public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }

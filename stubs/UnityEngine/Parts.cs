@@ -8,7 +8,7 @@ using System.Linq;
 namespace UnityEngine
 {
     // ---- 2D physics ----
-    public class Rigidbody2D : Component { public Vector2 velocity; public bool isKinematic; }
+    public class Rigidbody2D : Component { }
 
     public abstract class Collider2D : Behaviour
     {
@@ -155,7 +155,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
         public static Camera main => Engine.Objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -169,19 +168,14 @@ namespace UnityEngine
     // ---- rendering ----
     public class Material
     {
-        public string name;
         public Color color = Color.white;
-        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-        public Material(string name = "Material") { this.name = name; }
-        public void SetTextureOffset(string property, Vector2 offset) => offsets[property] = offset;
-        public Vector2 GetTextureOffset(string property) => offsets.TryGetValue(property, out Vector2 v) ? v : Vector2.zero;
+        public void SetTextureOffset(string property, Vector2 offset) { }
     }
 
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; } = new Material();
-        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
     }
@@ -209,12 +203,7 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-    }
+    public class ParticleSystem : Component { }
 
     public class Texture2D : Object
     {
@@ -224,7 +213,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         public Color GetPixel(int x, int y) => x >= 0 && y >= 0 && x < width && y < height ? pixels[y * width + x] : Color.clear;
         public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
-        public void Apply() { }
     }
 
     public class Sprite : Object
@@ -253,10 +241,9 @@ namespace UnityEngine
         public float volume { get => vol; set => vol = Math.Clamp(value, 0, 1); }
         public float pitch { get; set; } = 1;
         public bool mute { get; set; }
-        public bool loop { get; set; }
-        public bool isPlaying => playingUntil > Time.time || playingUntil == float.PositiveInfinity;
+        public bool isPlaying => playingUntil > Time.time;
 
-        public void Play() { if (clip != null) Sound(clip, loop ? float.PositiveInfinity : clip.length); }
+        public void Play() { if (clip != null) Sound(clip, clip.length); }
         public void Stop() => playingUntil = -1;
         public void PlayOneShot(AudioClip oneShot) { if (oneShot != null) Sound(oneShot, oneShot.length); }
 

@@ -11,8 +11,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public List<GameObject> hovered = new List<GameObject>();
-        public Vector2 position;
-        public GameObject pointerDrag;
     }
 
     public interface IEventSystemHandler { }
@@ -43,7 +41,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -88,7 +85,6 @@ namespace UnityEngine.UI
     public class Scrollbar : Selectable
     {
         public float size { get; set; }
-        public float value { get; set; }
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -109,6 +105,5 @@ namespace UnityEngine.UI
     public class CanvasGroup : Behaviour
     {
         public bool interactable { get; set; } = true;
-        public float alpha { get; set; } = 1;
     }
 }
