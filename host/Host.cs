@@ -105,7 +105,8 @@ public static class Host
         return Math.Abs(p.x - centre.x) <= c.size.x * s.x / 2 && Math.Abs(p.y - centre.y) <= c.size.y * s.y / 2;
     }
 
-    static void SetMouse(Vector3 world)
+    /// <summary>Puts the pointer over a world point.</summary>
+    public static void SetMouse(Vector3 world)
     {
         Camera cam = Camera.main;
         if (cam == null) return;

@@ -355,7 +355,7 @@ public static class Scenes
         dropCatcher.clips = new[] { Content.Clip("Catch1"), Content.Clip("Catch2") };
         Sprite(catcher, "chest");
         SpriteButton chest = catcher.AddComponent<SpriteButton>();
-        chest.OnClickEvent = new OtherEvents { events = new UnityEngine.Events.UnityEvent() };
+        chest.OnClickEvent = new OtherEvents { events = new UnityEvent() };
         chest.OnClickEvent.events.AddListener(backpack.ShowHideInventory);
 
         // Smelter panel with ore, fuel and product slots.

@@ -26,8 +26,7 @@ public class PlayTests
     {
         var data = new PointerEventData { hovered = new List<GameObject> { Play.Find("Playground") } };
         Playground.instance.OnBeginDrag(data);
-        float unit = Camera.main.orthographicSize * 2 / UnityEngine.Screen.height;
-        Engine.SetMouse(new Vector3((x - 4) / unit + UnityEngine.Screen.width / 2f, (y - 3.5f) / unit + UnityEngine.Screen.height / 2f, 0));
+        Host.SetMouse(new Vector3(x, y, 0));
         Playground.instance.OnDrag(data);
         Host.Wait(0.1f);
         return data;
