@@ -84,13 +84,18 @@ public class ItemTests
         Assert.NotEqual(start, Play.Find("BackpackButton").GetComponent<Image>().color);
     }
 
-    [Fact]
-    public void SmelterBurnsOreWithFuelAgainAndAgainAndHandsTheProductToTheBackpack()
+    static void OpenSmelterWithBonus()
     {
         Play.Start();
         Host.Key("KeypadPlus");
         Host.Click("BackpackButton");
         Host.Click("SmelterButton");
+    }
+
+    [Fact]
+    public void SmelterBurnsOreWithFuelAgainAndAgainAndHandsTheProductToTheBackpack()
+    {
+        OpenSmelterWithBonus();
         Host.Drag("InventorySlot4", "OreSlot");
         Host.Drag("InventorySlot2", "FuelSlot");
         Assert.Equal("3.0", Play.Text("SmelterTimer"));
@@ -117,10 +122,7 @@ public class ItemTests
     [Fact]
     public void SmelterWaitsWithoutFuelBurnsSlowerOnWeakFuelAndNeverBurnsWhatHasNoProduct()
     {
-        Play.Start();
-        Host.Key("KeypadPlus");
-        Host.Click("BackpackButton");
-        Host.Click("SmelterButton");
+        OpenSmelterWithBonus();
         Host.Drag("InventorySlot1", "OreSlot");
         Host.Drag("InventorySlot2", "FuelSlot");
         Host.Wait(1);
