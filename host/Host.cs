@@ -73,8 +73,7 @@ public static class Host
         if (xy.Length == 2)
         {
             point = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0);
-            target = Ordered().FirstOrDefault(g => g.activeInHierarchy && g.GetComponents<IDropHandler>().Length > 0
-                && g.GetComponents<BoxCollider2D>().Any(c => Inside(c, point)));
+            target = Physics2D.OverlapCircleAll(point, 0).Select(c => c.gameObject).FirstOrDefault(g => g.GetComponents<IDropHandler>().Length > 0);
         }
         else
         {
@@ -97,12 +96,6 @@ public static class Host
         Each<IEndDragHandler>(source, h => h.OnEndDrag(data));
         Engine.Frame(Step);
         return "dragged " + from + " to " + (target != null ? target.name : to);
-    }
-
-    static bool Inside(BoxCollider2D c, Vector3 p)
-    {
-        Vector3 centre = c.transform.position, s = c.transform.lossyScale;
-        return Math.Abs(p.x - centre.x) <= c.size.x * s.x / 2 && Math.Abs(p.y - centre.y) <= c.size.y * s.y / 2;
     }
 
     /// <summary>Puts the pointer over a world point.</summary>

@@ -118,7 +118,7 @@ namespace UnityEngine
                 else if (!shouldLive && b.live)
                 {
                     b.live = false;
-                    if (b is MonoBehaviour mb) { Send(mb, "OnDisable"); if (!g.activeInHierarchy) StopCoroutines(mb, null); }
+                    if (b is MonoBehaviour mb) { Send(mb, "OnDisable"); if (!g.activeInHierarchy) StopCoroutines(mb); }
                 }
             }
         }
@@ -234,7 +234,7 @@ namespace UnityEngine
             {
                 if (mb.live) { mb.live = false; Send(mb, "OnDisable"); }
                 if (mb.awoken) Send(mb, "OnDestroy");
-                StopCoroutines(mb, null);
+                StopCoroutines(mb);
                 CancelInvoke(mb, null);
                 pendingStart.Remove(mb);
             }
@@ -258,9 +258,9 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Coroutine only)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine c in coroutines.Where(c => c.owner == (object)owner && (only == null || c == only)).ToList()) { c.done = true; coroutines.Remove(c); }
+            foreach (Coroutine c in coroutines.Where(c => c.owner == (object)owner).ToList()) { c.done = true; coroutines.Remove(c); }
         }
 
         static void Step(Coroutine co)

@@ -175,7 +175,7 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
