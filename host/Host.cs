@@ -47,7 +47,9 @@ public static class Host
 
     static void Each<T>(GameObject go, Action<T> act)
     {
-        foreach (T h in go.GetComponents<T>()) if (h is Behaviour b && b.isActiveAndEnabled) act(h);
+        // As Unity's event system does, an exception in a handler is logged and the game goes on.
+        foreach (T h in go.GetComponents<T>()) if (h is Behaviour b && b.isActiveAndEnabled)
+            try { act(h); } catch (Exception e) { Engine.Fail(e); }
     }
 
     public static string Click(string name)

@@ -239,8 +239,6 @@ public static class Scenes
             GameObject holder = Obj("ProtectionHolder" + (i + 1), turretPlatform.protectionGroup, i * 0.8f - 3.6f);
             Sprite(Obj("Protection" + (i + 1), holder.transform), "protection").gameObject.AddComponent<TurretProtection>();
         }
-        TextMesh hpScore = Obj("HpScore", platform.transform, 0, -0.3f).AddComponent<TextMesh>();
-        hpScore.gameObject.AddComponent<HpScore>().miningToggle = mining;
 
         GameObject turretGo = Obj("Turret", null, 4, 0, 0);
         Audio(turretGo);

@@ -63,7 +63,6 @@ public class BlockMB : SolidThingBreakable
         TextSpawner.go = textObject;
         TextSpawner.Spawn(transform.position - Vector3.up);
         HPBar.hpBarInstance.HP--;
-        HpScore.hpScore.MinusHP();
         DestroyVisual();
     }
 

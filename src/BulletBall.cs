@@ -120,7 +120,7 @@ public class BulletBall : MonoBehaviour
 	{
 		direction = newDirection;
 		hit = LaserAim.CastHit(transformCached.position, newDirection);
-		reflection = Vector2.Reflect((Vector2)hit.point - (Vector2)transformCached.position, hit.normal).normalized;
+		reflection = Vector2.Reflect(newDirection, hit.normal).normalized;
 	}
 
 	public void Move()

@@ -45,10 +45,11 @@ public class LaserAim : MonoBehaviour
 			hitsPosition [0] = transform.position;
 			hitsPosition [1] = hits[0].point;
 			hits[1] = CastHit (hitsPosition[1], Vector2.Reflect(Turret.instance.direction, hits[0].normal));
+			Vector2 dir = Turret.instance.direction;
 
 			for (int i = 1; i < hitsN; i++)
 			{
-				hits[i] = CastHit (hitsPosition[i], Vector2.Reflect(hitsPosition[i] - hitsPosition[i-1], hits[i-1].normal));
+				hits[i] = CastHit (hitsPosition[i], dir = Vector2.Reflect(dir, hits[i-1].normal));
 				hitsPosition[i+1] = MinusRadius(hitsPosition[i], hits[i].point, hits[i].normal);
 			}
 

@@ -84,6 +84,11 @@ public class PlayTests
         Assert.Equal("2/2", Play.Text("ScoreText"));
         Assert.Equal("5/5", Play.Text("BulletCounter"));
         Assert.NotNull(Play.Find("BotPanel"));
+
+        // Into the inner corner of the left wall and the ceiling: the balls come back and the next wave starts.
+        Host.Drag("Playground", "0.5,9");
+        Host.Wait(5);
+        Assert.Equal("3/3", Play.Text("ScoreText"));
     }
 
     [Fact]
@@ -131,15 +136,31 @@ public class PlayTests
         Host.Wait(0.5f);
         Host.Click("NextWaveButton");
         Assert.Equal("9", Play.Text("HPText"));
-        Assert.Equal("9", Play.Find("HpScore").GetComponent<TextMesh>().text);
         Assert.True(Play.Find("Protection9").GetComponent<TurretProtection>().isDestroying);
         Assert.Null(Play.Find("ScorePanel"));
+
+        // Hits, a refill, then hits again: the run goes on while the HP bar shows HP.
+        for (int x = 1; x <= 5; x++) NewBlock(x, 2, 5);
+        Host.Wait(1.5f);
+        Host.Click("NextWaveButton");
+        Host.Wait(1.5f);
+        Host.Click("RefillAdButton");
+        Assert.Equal("9", Play.Text("HPText"));
+        for (int x = 1; x <= 4; x++) NewBlock(x, 2, 5);
+        Host.Wait(1.5f);
+        Host.Click("NextWaveButton");
+        Assert.Equal("5", Play.Text("HPText"));
+        Assert.False(LevelManager.isDead);
+
         HPBar.hpBarInstance.HP = 1;
         NewBlock(4, 2, 5);
+        NewBlock(5, 2, 5);
         Host.Wait(1.5f);
         Host.Click("NextWaveButton");
         Assert.True(LevelManager.isDead);
         Assert.NotNull(Play.Find("ScorePanel"));
+        // An error in a handler that a click reaches is logged, and the game goes on.
+        Assert.Equal("clicked RefillAdButton", Host.Click("RefillAdButton"));
     }
 
     [Fact]

@@ -76,7 +76,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Fail(e.InnerException); return null; }
         }
 
-        internal static void Fail(Exception e)
+        public static void Fail(Exception e)
         {
             Errors.Add(e);
             Console.Error.WriteLine(e);

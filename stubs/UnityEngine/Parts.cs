@@ -100,13 +100,18 @@ namespace UnityEngine
         static IEnumerable<Collider2D> Colliders(int mask) =>
             Engine.Objects.Where(g => g.activeInHierarchy && (mask & (1 << g.layer)) != 0).SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled);
 
-        // As with "queries start in colliders" off, a ray that starts inside or on a collider doesn't hit it.
+        // As with "queries start in colliders" off, a ray that starts inside a collider, or on its edge pointing out,
+        // doesn't hit it; one that starts on its edge pointing into it hits it there.
         static IEnumerable<RaycastHit2D> Hits(Vector2 origin, Vector2 direction, float distance, int mask)
         {
             Vector2 dir = direction.normalized;
             foreach (Collider2D c in Colliders(mask))
+            {
                 if (!c.Contains(origin, 1e-4f) && c.Cast(origin, dir, out float d, out Vector2 n) && d <= distance)
                     yield return new RaycastHit2D { point = origin + dir * d, normal = n, distance = d, collider = c };
+                else if (c.Contains(origin, 1e-4f) && !c.Contains(origin, -1e-4f) && c.Contains(origin + dir * 1e-3f, -1e-4f) && c.Cast(origin - dir * 1e-3f, dir, out d, out n))
+                    yield return new RaycastHit2D { point = origin, normal = n, distance = 0, collider = c };
+            }
         }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
