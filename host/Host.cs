@@ -83,9 +83,11 @@ public static class Host
             if (target == null) return "no active object named " + to;
             point = target.transform.position;
         }
-        var data = new PointerEventData();
+        // As in Unity, the drag begins, and sends its first OnDrag, while the pointer is still over the source.
+        var data = new PointerEventData { hovered = Chain(source) };
         SetMouse(source.transform.position);
         Each<IBeginDragHandler>(source, h => h.OnBeginDrag(data));
+        Each<IDragHandler>(source, h => h.OnDrag(data));
         Engine.Frame(Step);
         SetMouse(point);
         data.hovered = Chain(target);

@@ -54,6 +54,7 @@ public static class Scenes
         go.AddComponent<Image>().sprite = Content.Art(name.ToLower());
         Button b = go.AddComponent<Button>();
         if (onClick != null) b.onClick.AddListener(onClick);
+        b.onClick.AddListener(() => SoundManager.instance.ButtonSound());
         if (label != null) Label(name + "Label", go.transform, label, translated);
         return b;
     }
@@ -167,6 +168,7 @@ public static class Scenes
         musicManager.musics = Content.Music;
 
         GameObject canvas = Ui("Canvas", null);
+        canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(UnityEngine.Screen.width, UnityEngine.Screen.height);
         Transform ui = canvas.transform;
 
         // Game and its Play Games panel live in the options panel.
@@ -241,7 +243,7 @@ public static class Scenes
         }
 
         GameObject turretGo = Obj("Turret", null, 4, 0, 0);
-        Audio(turretGo);
+        Audio(turretGo).clip = Content.Sounds.Shot;
         Turret turret = turretGo.AddComponent<Turret>();
         turret.sphereBullets = new List<GameObject>();
         turret.bulletBalls = new List<BulletBall>();
@@ -379,6 +381,7 @@ public static class Scenes
         tree.AddComponent<GridLayoutScript>().canvas = canvas.GetComponent<RectTransform>();
         tree.GetComponent<GridLayoutScript>().col = 4;
         tree.GetComponent<GridLayoutScript>().row = 2;
+        ToggleGroup skillGroup = tree.AddComponent<ToggleGroup>();
         GameObject craftGo = Obj("CraftPanel", skills.transform, 0, 0, 0);
         Sprite(Obj("CraftBackground", craftGo.transform), "craftbg");
         CraftPanel craftPanel = craftGo.AddComponent<CraftPanel>();
@@ -386,6 +389,7 @@ public static class Scenes
         foreach (CraftD craft in Content.Crafts)
         {
             Toggle t = Switch("Skill_" + craft.abilityType, tree.transform, false);
+            t.group = skillGroup;
             Label("SkillLevel", t.transform, "0/0");
             AbilitieTreeSlot s = t.gameObject.AddComponent<AbilitieTreeSlot>();
             s.craftDLevels = craft;
@@ -446,10 +450,12 @@ public static class Scenes
         roulette.spinButtons = Ui("SpinButtons", roulettePanel.transform);
         roulette.buttons = roulette.spinButtons.AddComponent<CanvasGroup>();
         Label("SpinTitle", roulette.spinButtons.transform, "SPIN?", true);
-        Button spin = Press("SpinButton", roulette.spinButtons.transform, roulette.SpinButton, "50", false);
+        // The wheel's buttons are locked while it spins; Roulette.FinishedSpinning unlocks them.
+        UnityAction lockWheel = () => roulette.buttons.interactable = false;
+        Button spin = Press("SpinButton", roulette.spinButtons.transform, roulette.SpinButton + lockWheel, "50", false);
         spin.gameObject.AddComponent<SpendGoldButton>();
         spin.gameObject.AddComponent<ScaleSinusoid>().scaleVector = new Vector3(0.05f, 0.05f, 0);
-        Press("SpinAdButton", roulette.spinButtons.transform, null).gameObject.AddComponent<UnityAdsButtonRouletteSpin>();
+        Press("SpinAdButton", roulette.spinButtons.transform, lockWheel).gameObject.AddComponent<UnityAdsButtonRouletteSpin>();
         GameObject rewardGo = Ui("RewardButton", roulettePanel.transform);
         Label("RewardTitle", rewardGo.transform, "YOUR REWARD:", true);
         rewardGo.AddComponent<Image>();

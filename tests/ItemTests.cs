@@ -97,6 +97,9 @@ public class ItemTests
     {
         OpenSmelterWithBonus();
         Host.Drag("InventorySlot4", "OreSlot");
+        // The product slot takes no drops: the dragged item stays where it was.
+        Host.Drag("InventorySlot5", "ProductSlot");
+        Assert.Equal("Iron Ore x10", Has("OreSlot"));
         Host.Drag("InventorySlot2", "FuelSlot");
         Assert.Equal("3.0", Play.Text("SmelterTimer"));
         Host.Wait(3.2f);
@@ -182,6 +185,10 @@ public class ItemTests
 
         Host.Click("CloseLevelUpButton");
         Host.Click("Skill_lazerCount");
+        Host.Click("Skill_inventorySlots");
+        Host.Wait(0.1f);
+        Assert.Equal("ADDITIONAL CHESTS", Play.Text("SkillHeader"));
+        Host.Click("Skill_lazerCount");
         Host.Wait(0.1f);
         Host.Drag("InventorySlot1", "CraftSlot(Clone)");
         Host.Drag("InventorySlot3", "CraftSlot(Clone)#2");
@@ -200,7 +207,10 @@ public class ItemTests
         Host.Click("RouletteButton");
         Host.Wait(0.1f);
         Assert.Equal("10,10,10,5", Wheel());
+        int gold = GoldCounter.Gold;
         Host.Click("SpinButton");
+        Host.Click("SpinButton");
+        Assert.Equal(gold - 50, GoldCounter.Gold);
         Assert.Null(Play.Find("RewardButton"));
         Host.Wait(2.5f);
         float r = Roulette.instance.random;

@@ -196,6 +196,7 @@ public class PlayTests
         Assert.Equal(1, Turret.instance.PowerUpHP);
         Assert.False(strong);
         Assert.Contains(Engine.Sounds, c => c.name == "Lighting");
+        Assert.Contains(Engine.Sounds, c => c.name == "Shot");
         Host.Wait(5);
         Assert.Equal("6/6", Play.Text("BulletCounter"));
 

@@ -74,12 +74,27 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
         bool on = true;
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        ToggleGroup toggleGroup;
+        public ToggleGroup group { get => toggleGroup; set { toggleGroup?.toggles.Remove(this); toggleGroup = value; value?.toggles.Add(this); } }
         public bool isOn
         {
             get => on;
-            set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
+            set
+            {
+                if (on == value) return;
+                on = value;
+                // A toggle that turns on turns the others of its group off.
+                if (value && group != null) foreach (Toggle other in group.toggles.ToArray()) if (other != this) other.isOn = false;
+                onValueChanged.Invoke(value);
+            }
         }
-        public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && IsInteractable()) isOn = !isOn; }
+        // In a group, as with Unity's allowSwitchOff off, the toggle that is on stays on when clicked.
+        public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && IsInteractable() && !(on && group != null)) isOn = !isOn; }
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        internal readonly List<Toggle> toggles = new List<Toggle>();
     }
 
     public class Scrollbar : Selectable
