@@ -96,10 +96,12 @@ public static class Host
             Each<IDragHandler>(source, h => h.OnDrag(data));
             Engine.Frame(Step);
         }
+        // The aim line that the game drew before the drop, as show prints it.
+        string aim = string.Concat(Ordered().Where(g => g.activeInHierarchy && g.GetComponent<LineRenderer>() != null).Select(Describe).Where(l => l != null).Select(l => "\n" + l));
         if (target != null) Each<IDropHandler>(target, h => h.OnDrop(data));
         Each<IEndDragHandler>(source, h => h.OnEndDrag(data));
         Engine.Frame(Step);
-        return "dragged " + from + " to " + (target != null ? target.name : to);
+        return "dragged " + from + " to " + (target != null ? target.name : to) + aim;
     }
 
     /// <summary>Puts the pointer over a world point.</summary>
@@ -133,9 +135,15 @@ public static class Host
             if (line != null) sb.AppendLine(new string(' ', Math.Min(Chain(g).Count - 1, 4) * 2) + line);
         }
         foreach (string label in Engine.GuiLabels) sb.AppendLine("gui: " + label);
+        AudioSource music = SoundManager.instance != null ? SoundManager.instance.Music : null;
+        sb.AppendLine("music: " + (music != null && music.isPlaying ? music.clip.name : "none"));
+        sb.AppendLine("sounds since the last show: " + string.Join(", ", Engine.Sounds.Where(c => !Content.Music.Contains(c)).Select(c => c.name)));
+        Engine.Sounds.Clear();
         if (Backpack.main) sb.AppendLine("backpack " + (Backpack.isHidden ? "closed" : "open") + (Backpack.isFixed ? ", fixed" : ""));
         return sb.ToString().TrimEnd();
     }
+
+    static string Rgb(Color c) => string.Format(CultureInfo.InvariantCulture, "colour ({0:0.##}, {1:0.##}, {2:0.##})", c.r, c.g, c.b);
 
     static string At(GameObject g) => string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##})", g.transform.position.x, g.transform.position.y);
 
@@ -145,11 +153,21 @@ public static class Host
         if (g.GetComponent<Text>() is Text t && t.text != "") parts.Add("\"" + Regex.Replace(t.text, "<[^>]*>", "") + "\"");
         if (g.GetComponent<Button>() is Button b) parts.Add(b.IsInteractable() ? "button" : "button (disabled)");
         if (g.GetComponent<Toggle>() is Toggle tg) parts.Add((tg.isOn ? "toggle on" : "toggle off") + (tg.IsInteractable() ? "" : " (locked)"));
+        if (g.GetComponent<HPBar>() is HPBar hp) parts.Add(string.Format(CultureInfo.InvariantCulture, "width {0:0.#}", hp.sprite.rectTransform.sizeDelta.x));
+        if (g.GetComponent<Image>() is Image im && im.color != Color.white) parts.Add(Rgb(im.color));
+        if (Roulette.instance != null && g.transform == Roulette.instance.arrow)
+        {
+            Vector3 up = g.transform.rotation * Vector3.up;
+            parts.Add(string.Format(CultureInfo.InvariantCulture, "angle {0:0}", (Math.Atan2(-up.x, up.y) * 180 / Math.PI + 360) % 360));
+        }
+        if (g.GetComponent<TurretPlatform>() is TurretPlatform tp)
+            parts.Add("protection " + tp.protections.Count(p => p != null && p.gameObject.activeInHierarchy && !p.isDestroying) + " left");
         if (g.GetComponent<Scrollbar>() is Scrollbar sc) parts.Add(string.Format(CultureInfo.InvariantCulture, "bar {0:0.00}", sc.size));
         if (g.GetComponent<ItemMB>() is ItemMB item && item.dropD != null) parts.Add(item.dropD.title + " x" + item.count);
         if (g.GetComponent<Turret>() is Turret tu) parts.Add(tu.turretState + At(g));
         if (g.GetComponent<ThingMB>() is ThingMB th && !(th is SolidThing && !(th is SolidThingBreakable)))
-            parts.Add((th is BlockMB bm && bm.blockD != null ? bm.blockD.title : th.GetType().Name) + " hp " + th.hp + At(g));
+            parts.Add((th is BlockMB bm && bm.blockD != null ? bm.blockD.title : th.GetType().Name) + " hp " + th.hp + At(g)
+                + (th is SolidThingBreakable sb ? string.Concat(new[] { sb.cracks75, sb.cracks50, sb.cracks25 }.Where(c => c.enabled).Select(c => ", " + c.name)) : ""));
         if (g.GetComponent<BulletBall>() is BulletBall ball) parts.Add("ball" + At(g));
         if (g.GetComponent<Drop>() is Drop d) parts.Add("drop " + d.dropD?.title + At(g));
         if (g.GetComponent<LineRenderer>() is LineRenderer lr && lr.enabled && lr.positionCount > 1)

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static class Program
 {
-    const string Help = "commands: wait SECONDS | click NAME | drag NAME NAME-or-X,Y | key KEY | show | quit | help";
+    const string Help = "commands: wait SECONDS | click NAME | drag NAME NAME-or-X,Y | key KEY | pause | show | quit | help";
 
     public static void Main()
     {
@@ -24,6 +24,7 @@ public static class Program
                 case "click" when w.Length == 2: Console.WriteLine(Host.Click(w[1])); break;
                 case "drag" when w.Length == 3: Console.WriteLine(Host.Drag(w[1], w[2])); break;
                 case "key" when w.Length == 2: Console.WriteLine(Host.Key(w[1])); break;
+                case "pause": Engine.Focus(false); Engine.Pause(true); Engine.Pause(false); Engine.Focus(true); Console.WriteLine("paused and back"); break;
                 case "show": Console.WriteLine(Host.Screen()); break;
                 case "quit": Application.Quit(); break;
                 default: Console.WriteLine(Help); break;

@@ -14,6 +14,9 @@ public class StartTests
         Assert.InRange(row.Count, 3, 5);
         Assert.All(row, b => Assert.InRange(b.transform.position.x, 1, 7));
         Assert.Equal("1/1", Play.Text("ScoreText"));
+        string screen = Host.Screen();
+        Assert.Contains("HPBar: width 500, colour (0, 1, 0)", screen);
+        Assert.Contains("music: Music1", screen);
         Assert.Empty(Engine.Errors);
     }
 }
