@@ -86,6 +86,7 @@ public class PlayTests
         Assert.NotNull(Play.Find("BotPanel"));
 
         // Into the inner corner of the left wall and the ceiling: the balls come back and the next wave starts.
+        ClearField();
         Host.Drag("Playground", "0.5,9");
         Host.Wait(5);
         Assert.Equal("3/3", Play.Text("ScoreText"));
