@@ -107,9 +107,10 @@ namespace UnityEngine
             Vector2 dir = direction.normalized;
             foreach (Collider2D c in Colliders(mask))
             {
-                if (!c.Contains(origin, 1e-4f) && c.Cast(origin, dir, out float d, out Vector2 n) && d <= distance)
+                bool holdsStart = c.Contains(origin, 1e-4f);
+                if (!holdsStart && c.Cast(origin, dir, out float d, out Vector2 n) && d <= distance)
                     yield return new RaycastHit2D { point = origin + dir * d, normal = n, distance = d, collider = c };
-                else if (c.Contains(origin, 1e-4f) && !c.Contains(origin, -1e-4f) && c.Contains(origin + dir * 1e-3f, -1e-4f) && c.Cast(origin - dir * 1e-3f, dir, out d, out n))
+                else if (holdsStart && !c.Contains(origin, -1e-4f) && c.Contains(origin + dir * 1e-3f, -1e-4f) && c.Cast(origin - dir * 1e-3f, dir, out d, out n))
                     yield return new RaycastHit2D { point = origin, normal = n, distance = 0, collider = c };
             }
         }
