@@ -450,7 +450,8 @@ public static class Scenes
         roulette.spinButtons = Ui("SpinButtons", roulettePanel.transform);
         roulette.buttons = roulette.spinButtons.AddComponent<CanvasGroup>();
         Label("SpinTitle", roulette.spinButtons.transform, "SPIN?", true);
-        // The wheel's buttons are locked while it spins; Roulette.FinishedSpinning unlocks them.
+        // The wheel's buttons are locked while it spins; Roulette.FinishedSpinning unlocks them, and so
+        // does closing the panel of a skipped or failed ad, after which no spin follows.
         UnityAction lockWheel = () => roulette.buttons.interactable = false;
         Button spin = Press("SpinButton", roulette.spinButtons.transform, roulette.SpinButton + lockWheel, "50", false);
         spin.gameObject.AddComponent<SpendGoldButton>();
@@ -496,10 +497,10 @@ public static class Scenes
         AdsPanels adsPanels = ads.AddComponent<AdsPanels>();
         adsPanels.skipPanel = Ui("SkipPanel", ui);
         Label("SkipText", adsPanels.skipPanel.transform, "Video Skipped", true);
-        Press("CloseSkipButton", adsPanels.skipPanel.transform, () => adsPanels.skipPanel.SetActive(false), "CLOSE");
+        Press("CloseSkipButton", adsPanels.skipPanel.transform, () => { adsPanels.skipPanel.SetActive(false); roulette.buttons.interactable = true; }, "CLOSE");
         adsPanels.errorPanel = Ui("ErrorPanel", ui);
         Label("ErrorText", adsPanels.errorPanel.transform, "Connection Problem. Check internet connection or try later.", true);
-        Press("CloseErrorButton", adsPanels.errorPanel.transform, () => adsPanels.errorPanel.SetActive(false), "CLOSE");
+        Press("CloseErrorButton", adsPanels.errorPanel.transform, () => { adsPanels.errorPanel.SetActive(false); roulette.buttons.interactable = true; }, "CLOSE");
 
         Button nextWave = Press("NextWaveButton", bottom.transform, null);
         nextWave.onClick.AddListener(() => { nextWave.interactable = false; turret.ReturnBalls(); });

@@ -256,6 +256,9 @@ public class AroundTests
             Environment.SetEnvironmentVariable("UNITY_ADS_RESULT", "Skipped");
             Host.Click("RefillAdButton");
             Assert.True(On("SkipPanel") && Play.Text("HPText") == "8");
+            Host.Click("SpinAdButton");
+            Host.Click("CloseSkipButton");
+            Assert.True(Usable("SpinButton"));
             Environment.SetEnvironmentVariable("UNITY_ADS_RESULT", "Failed");
             Host.Click("StormAdButton");
             Assert.True(On("ErrorPanel"));
