@@ -435,6 +435,7 @@ public static class Scenes
         Label("RouletteHint", roulettePanel.transform, "ROULETTE offer changes every 120 seconds and depends on player's LEVEL", true);
         roulette.rateOffer = 120;
         roulette.speed = 0.5f;
+        roulette.time = 1; // the spin's progress: the wheel is still until a spin starts
         roulette.anim = AnimationCurve.EaseInOut(0, 0, 1, 1);
         roulette.chanceType = Content.Wheel;
         roulette.colors = new[] { Color.red, Color.green, Color.blue, Color.yellow, Color.gray };
@@ -451,7 +452,7 @@ public static class Scenes
         roulette.buttons = roulette.spinButtons.AddComponent<CanvasGroup>();
         Label("SpinTitle", roulette.spinButtons.transform, "SPIN?", true);
         // The wheel's buttons are locked while it spins; Roulette.FinishedSpinning unlocks them, and so
-        // does closing the panel of a skipped or failed ad, after which no spin follows.
+        // does closing the panel of a skipped or failed ad unless a spin is still under way.
         UnityAction lockWheel = () => roulette.buttons.interactable = false;
         Button spin = Press("SpinButton", roulette.spinButtons.transform, roulette.SpinButton + lockWheel, "50", false);
         spin.gameObject.AddComponent<SpendGoldButton>();
@@ -497,10 +498,10 @@ public static class Scenes
         AdsPanels adsPanels = ads.AddComponent<AdsPanels>();
         adsPanels.skipPanel = Ui("SkipPanel", ui);
         Label("SkipText", adsPanels.skipPanel.transform, "Video Skipped", true);
-        Press("CloseSkipButton", adsPanels.skipPanel.transform, () => { adsPanels.skipPanel.SetActive(false); roulette.buttons.interactable = true; }, "CLOSE");
+        Press("CloseSkipButton", adsPanels.skipPanel.transform, () => { adsPanels.skipPanel.SetActive(false); roulette.buttons.interactable = roulette.time >= 1; }, "CLOSE");
         adsPanels.errorPanel = Ui("ErrorPanel", ui);
         Label("ErrorText", adsPanels.errorPanel.transform, "Connection Problem. Check internet connection or try later.", true);
-        Press("CloseErrorButton", adsPanels.errorPanel.transform, () => { adsPanels.errorPanel.SetActive(false); roulette.buttons.interactable = true; }, "CLOSE");
+        Press("CloseErrorButton", adsPanels.errorPanel.transform, () => { adsPanels.errorPanel.SetActive(false); roulette.buttons.interactable = roulette.time >= 1; }, "CLOSE");
 
         Button nextWave = Press("NextWaveButton", bottom.transform, null);
         nextWave.onClick.AddListener(() => { nextWave.interactable = false; turret.ReturnBalls(); });
