@@ -454,6 +454,7 @@ public static class Scenes
         // The wheel's buttons are locked while it spins; Roulette.FinishedSpinning unlocks them, and so
         // does closing the panel of a skipped or failed ad unless a spin is still under way.
         UnityAction lockWheel = () => roulette.buttons.interactable = false;
+        UnityAction unlockWheel = () => roulette.buttons.interactable = roulette.time >= 1;
         Button spin = Press("SpinButton", roulette.spinButtons.transform, roulette.SpinButton + lockWheel, "50", false);
         spin.gameObject.AddComponent<SpendGoldButton>();
         spin.gameObject.AddComponent<ScaleSinusoid>().scaleVector = new Vector3(0.05f, 0.05f, 0);
@@ -498,10 +499,10 @@ public static class Scenes
         AdsPanels adsPanels = ads.AddComponent<AdsPanels>();
         adsPanels.skipPanel = Ui("SkipPanel", ui);
         Label("SkipText", adsPanels.skipPanel.transform, "Video Skipped", true);
-        Press("CloseSkipButton", adsPanels.skipPanel.transform, () => { adsPanels.skipPanel.SetActive(false); roulette.buttons.interactable = roulette.time >= 1; }, "CLOSE");
+        Press("CloseSkipButton", adsPanels.skipPanel.transform, () => { adsPanels.skipPanel.SetActive(false); unlockWheel(); }, "CLOSE");
         adsPanels.errorPanel = Ui("ErrorPanel", ui);
         Label("ErrorText", adsPanels.errorPanel.transform, "Connection Problem. Check internet connection or try later.", true);
-        Press("CloseErrorButton", adsPanels.errorPanel.transform, () => { adsPanels.errorPanel.SetActive(false); roulette.buttons.interactable = roulette.time >= 1; }, "CLOSE");
+        Press("CloseErrorButton", adsPanels.errorPanel.transform, () => { adsPanels.errorPanel.SetActive(false); unlockWheel(); }, "CLOSE");
 
         Button nextWave = Press("NextWaveButton", bottom.transform, null);
         nextWave.onClick.AddListener(() => { nextWave.interactable = false; turret.ReturnBalls(); });
