@@ -33,7 +33,7 @@ public class AbilitiesHolder : MonoBehaviour
     {
         int curLevel = 0;
         if (SaveLoad.Instance.loadingData.abilitiesData != null)
-        curLevel = SaveLoad.Instance.loadingData.abilitiesData.Find((item) => item.idIndex == (int)aType).level;
+        curLevel = SaveLoad.Instance.loadingData.abilitiesData.Find((item) => item.idIndex == (int)aType)?.level ?? 0;
         if (curLevel <= 0) return GetStartingValue(aType);
         return craftDs.Find((item) => item.abilityType == aType).Results[curLevel];
     }

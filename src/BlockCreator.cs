@@ -81,12 +81,13 @@ public class BlockCreator : MonoBehaviour
         int third = blocksOnly.Count/4;
         int exploded = 0;
 
-        while (exploded < third)
+        while (exploded < third && blocksOnly.Count > 0)
         {
             int i = Random.Range(0, blocksOnly.Count);
             if (blocksOnly[i] != null && blocksOnly[i].GetComponent<BlockMB>() != null)
             {
                 yield return new WaitForSeconds(lightingSpeed);
+                if (blocksOnly[i] == null) continue;
                 Vector3 lightingPos = blocksOnly[i].transform.position;
                 lightingPos.y = lightingPos.y - 0.5f;
                 Instantiate(lighting, lightingPos, Quaternion.identity);
@@ -94,6 +95,7 @@ public class BlockCreator : MonoBehaviour
                 blocksOnly.Remove(blocksOnly[i]);
                 exploded++;
             }
+            else blocksOnly.RemoveAt(i);
         }
         blocksOnly.Clear();
     }
@@ -168,7 +170,7 @@ public class BlockCreator : MonoBehaviour
                 {
                     for (int k = 0; k < specialBlocks.Length; k++)
                     {
-                        if (specialBlocks[k].GetComponent<ThingMB>().title.GetHashCode() == LoadedData.blocks[i].title.GetHashCode())
+                        if (specialBlocks[k].GetComponent<ThingMB>().id.GetHashCode() == LoadedData.blocks[i].blockIdTitle.GetHashCode())
                         {
                             GameObject thing = Instantiate(specialBlocks[k], LoadedData.blocks[i].pos.V3, Quaternion.identity);
                             thing.GetComponent<ThingMB>().hp = LoadedData.blocks[i].hp;
@@ -218,6 +220,7 @@ public class BlockCreator : MonoBehaviour
 
 
         }
+        else SaveLoad.Instance.loadingData.blocks = new DataBlock[0];
 
     }
 

@@ -176,7 +176,7 @@ public class BulletBall : MonoBehaviour
 
     public void GoldenStrikeVisual(bool value)
     {
-        golden.SetActive(value);
+        goldenSphere.SetActive(value);
     }
 
 }

@@ -121,6 +121,7 @@ public class CraftPanel : MonoBehaviour
             }
 
             sprite.size = new Vector2(craftDs.ability[level].rq.Length + xSize, ySize);
+            sprite.enabled = true;
             MakeText();
         }
     }

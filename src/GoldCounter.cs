@@ -35,7 +35,8 @@ public class GoldCounter : MonoBehaviour
     {
         foreach (var item in instances)
         {
-            // Destroyed counters stay in the list but compare equal to null, so they are skipped.
+            // Destroyed counters stay in the list until the next counter wakes, but compare equal to
+            // null, so they are skipped.
             if (item != null)
             {
                 item.text.text = value.ToString();
@@ -51,6 +52,7 @@ public class GoldCounter : MonoBehaviour
         {
             instances = new List<GoldCounter>();
         }
+        instances.RemoveAll(item => item == null);
         //add this to the list of gold counter
         if (!instances.Contains(this))
         {
@@ -66,7 +68,7 @@ public class GoldCounter : MonoBehaviour
     public bool EnoughMoneyForBuying(int _gold)
     {
         //checks and makes goldmount count update
-        if (Gold > _gold)
+        if (Gold >= _gold)
         {
             // Writing through the setter saves the new total, updates the labels and raises
             // OnChange.

@@ -34,6 +34,7 @@ public class HPBar : MonoBehaviour
         }
 	    set
         {
+            value = Mathf.Max(value, 0);
             hp = value;
 
             deltaWidth = startSizeX / MaximumHp;

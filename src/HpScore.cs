@@ -75,7 +75,6 @@ public class HpScore : MonoBehaviour
 
             miningToggle.isOn = true;
             LevelManager.isDead = true;
-            EventManager.OnLose.Invoke();
         }
     }
 }

@@ -9,8 +9,12 @@ public class Loader : MonoBehaviour
     public static string mainSceneName = "Main";
     public Scrollbar slider;
 
+    bool loading;
+
     public void LoadLevel()
     {
+        if (loading) return;
+        loading = true;
         StartCoroutine(LoadAsynchronously());
     }
 

@@ -8,7 +8,6 @@ public class PowerUpLighting : PowerUp
 
     public void Start()
     {
-        EventManager.OnNextWave.AddListener(OnNewWave);
         hp = 1;
     }
 

@@ -15,7 +15,7 @@ public class PowerUp_Directional : PowerUp
         base.OnHit(ball);
         if (ball != null)
         {
-            ball.SetDirection(new Vector3(Random.Range(-3, 3), 1,0));
+            ball.SetDirection(new Vector3(Random.Range(-3, 4), 1,0));
         }
     }
     

@@ -11,7 +11,7 @@ public class RedBlinkMaterial : MonoBehaviour {
 
   void Start () {
 
-    spriteR = GetComponent<MeshRenderer> ().sharedMaterial;
+    spriteR = GetComponent<MeshRenderer> ().material;
 
     startColor = spriteR.color;
   }

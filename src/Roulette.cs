@@ -55,6 +55,7 @@ public class Roulette : MonoBehaviour {
   }
   public float rateOffer = 60;
   void MakeOffer () {
+    if (!System.Array.Exists (chanceType, c => c != chanceType[offerNumber] && c.minPlayerLevel <= LevelCounter.Level)) return;
     offerIcon.SetActive (true);
     oldOfferNumber = offerNumber;
     offerNumber = Random.Range (0, chanceType.Length);

@@ -202,7 +202,7 @@ public static class Saver
     {
         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binary = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
         // Путь хранения и непосредственно создание файла на диске
-        System.IO.FileStream file = System.IO.File.Create(Application.persistentDataPath + "/" + fileName);
+        using System.IO.FileStream file = System.IO.File.Create(Application.persistentDataPath + "/" + fileName);
 
         // Запись отредактированного файла на диск
         binary.Serialize(file, blocksDataToSave);
@@ -217,7 +217,7 @@ public static class Saver
         {
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binary = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
             //Открываем файл с указанным именем 
-            System.IO.FileStream file = System.IO.File.Open(Application.persistentDataPath + "/" + _fileName, System.IO.FileMode.Open);
+            using System.IO.FileStream file = System.IO.File.Open(Application.persistentDataPath + "/" + _fileName, System.IO.FileMode.Open);
 
             object data = binary.Deserialize(file);
 
@@ -302,12 +302,12 @@ public class ScoreText : MonoBehaviour
 
     public virtual void UpdateText()
     {
-        text.text = LevelManager.WaveLevel.ToString() + "/" + SaveLoad.Instance.loadingData.levelData.highScore;
-
         if (LevelManager.WaveLevel > SaveLoad.Instance.loadingData.levelData.highScore)
         {
             SaveLoad.Instance.loadingData.levelData.highScore = LevelManager.WaveLevel;
         }
+
+        text.text = LevelManager.WaveLevel.ToString() + "/" + SaveLoad.Instance.loadingData.levelData.highScore;
     }
 }
 public class Screenshoter : MonoBehaviour
@@ -585,7 +585,7 @@ public class Backpack : MonoBehaviour
         if (addItem.title == "Gold")
         {
 
-            GoldCounter.Gold++;
+            GoldCounter.Gold += addCount;
             outOfSpace = 0;
             return;
 
@@ -777,26 +777,26 @@ public class Backpack : MonoBehaviour
     private void Update()
     {
 
-        if (Input.GetKey(KeyCode.Alpha1))
+        if (Game.instance.isTesting && Input.GetKey(KeyCode.Alpha1))
         {
             this.AddItem(dataBase[0], 1, out this.outOfSpace);
         }
 
-        if (Input.GetKey(KeyCode.Alpha2))
+        if (Game.instance.isTesting && Input.GetKey(KeyCode.Alpha2))
         {
             this.AddItem(dataBase[1], 1, out this.outOfSpace);
         }
-        if (Input.GetKey(KeyCode.Alpha3))
+        if (Game.instance.isTesting && Input.GetKey(KeyCode.Alpha3))
         {
             this.AddItem(dataBase[2], 1, out this.outOfSpace);
         }
 
-        if (Input.GetKey(KeyCode.Q))
+        if (Game.instance.isTesting && Input.GetKey(KeyCode.Q))
         {
             this.RemoveItem(dataBase[0]);
         }
 
-        if (Input.GetKey(KeyCode.W))
+        if (Game.instance.isTesting && Input.GetKey(KeyCode.W))
         {
             this.RemoveItem(dataBase[1]);
         }

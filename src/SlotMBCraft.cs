@@ -24,6 +24,7 @@ public class SlotMBCraft : SlotMB
 
     public void CheckIfDone()
     {
+        isDone = false;
         if(item.count == 0)
         {
             // With none held, a brown count sits over the requirement read from the level table,

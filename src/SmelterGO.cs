@@ -72,7 +72,7 @@ public class SmelterGO : MonoBehaviour
                 product.item.dropD = ore.item.dropD.product;
 
                 //Calculate chances for a double product.
-                if (Random.Range(0, 101) < AbilitiesHolder.instance.GetValue(AbilityType.luckyMelting))
+                if (Random.Range(0, 101) < AbilitiesHolder.instance.GetValue(AbilityType.luckyMelting) && product.item.count + 2 <= product.item.dropD.maxStack)
                 {
                     // The int Random.Range excludes 101, so the roll is 0 to 100. With a
                     // luckyMelting value of 25, output doubles on rolls 0 to 24, which is 25 of

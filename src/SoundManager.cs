@@ -34,6 +34,7 @@ public class SoundManager : MonoBehaviour
         {
             instance.sfxToggle = ToggleData.GetDataByName("SFX");
             Destroy(gameObject);
+            return;
         }
 
         SoundTheme = soundTheme;
@@ -68,7 +69,7 @@ public class SoundManager : MonoBehaviour
 
     public static void PlaySFX(AudioSource ASource)
     {
-        if(instance.sfxToggle.toggle)
+        if(instance != null && instance.sfxToggle.toggle)
         {
             ASource.PlayOneShot(ASource.clip);
         }

@@ -19,6 +19,7 @@ public class SoundVolumeDown : MonoBehaviour {
     }
 
     void OnDisable () {
+        CancelInvoke("UpVolume");
         backGroundMusic.volume = 1;
     }
 

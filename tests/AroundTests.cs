@@ -51,6 +51,11 @@ public class AroundTests
         Assert.Equal(items, string.Join(";", Backpack.main.slots.Where(s => s.item.count > 0).Select(s => s.id + s.item.dropD.title + s.item.count)));
         Host.Click("OptionsButton");
         Assert.False(Play.Find("SfxToggle").GetComponent<Toggle>().isOn);
+        foreach (BlockMB b in UnityEngine.Object.FindObjectsOfType<BlockMB>()) UnityEngine.Object.Destroy(b.gameObject);
+        Host.Wait(0.1f);
+        Application.Quit();
+        Play.Start(keepSave: true);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<BlockMB>());
     }
 
     [Fact]
@@ -169,6 +174,10 @@ public class AroundTests
         Host.Click("AutoWavesToggle");
         Host.Wait(1);
         Assert.Equal("7/7", Play.Text("ScoreText"));
+        Game.instance.isTesting = false;
+        int held = Backpack.main.slots.Sum(s => s.item.count);
+        Host.Key("Alpha1");
+        Assert.Equal(held, Backpack.main.slots.Sum(s => s.item.count));
     }
 
     [Fact]
@@ -247,6 +256,17 @@ public class AroundTests
         Host.Click("StormAdButton");
         Host.Wait(2);
         Assert.True(UnityEngine.Object.FindObjectsOfType<BlockMB>().Length < blocks);
+        // A storm whose blocks the balls break while it waits ends instead of hanging the game.
+        Host.Wait(3);
+        BlockCreator.instance.cavePercent = 0;
+        BlockCreator.instance.minBlocksCount = 5;
+        for (int i = 0; i < 3; i++) Host.Key("Z");
+        Host.Click("StormAdButton");
+        foreach (BlockMB b in UnityEngine.Object.FindObjectsOfType<BlockMB>()) UnityEngine.Object.Destroy(b.gameObject);
+        var frames = new System.Threading.Thread(() => Host.Wait(1)) { IsBackground = true };
+        frames.Start();
+        Assert.True(frames.Join(20000));
+        Assert.Empty(Engine.Errors);
         Host.Click("RouletteButton");
         Host.Click("SpinAdButton");
         Host.Wait(3);

@@ -184,6 +184,7 @@ public class ItemTests
         Assert.Equal("Coal x0", Has("CraftSlot(Clone)"));
 
         Host.Click("CloseLevelUpButton");
+        Host.Wait(3);
         Host.Click("Skill_lazerCount");
         Host.Click("Skill_inventorySlots");
         Host.Wait(0.1f);
@@ -194,6 +195,8 @@ public class ItemTests
         Host.Drag("InventorySlot3", "CraftSlot(Clone)#2");
         Host.Wait(0.1f);
         Assert.Equal(3, LevelCounter.Level);
+        Host.Wait(1);
+        Assert.Equal(0.2f, SoundManager.instance.Music.volume, 3);
         Assert.Equal(4, Object.FindObjectOfType<LaserAim>().hitsN);
         Assert.Empty(Engine.Errors);
     }
@@ -254,11 +257,11 @@ public class ItemTests
         Play.Start();
         Assert.Equal(SaveLoad.Instance.loadingData.levelData.gold.ToString(), Play.Text("GoldText"));
         Host.Click("RouletteButton");
-        GoldCounter.Gold = 49;
-        Assert.Equal("49", Play.Text("GoldText"));
+        GoldCounter.Gold = 40;
+        Assert.Equal("40", Play.Text("GoldText"));
         Assert.False(Enabled("SpinButton"));
         Host.Click("SpinButton");
-        Assert.Equal(49, SaveLoad.Instance.loadingData.levelData.gold);
+        Assert.Equal(40, SaveLoad.Instance.loadingData.levelData.gold);
         Host.Key("KeypadPlus");
         Assert.Equal("50", Play.Text("GoldText"));
         Assert.True(Enabled("SpinButton"));

@@ -182,6 +182,9 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; } = new Material();
+        // Like Unity, the first read gives this renderer its own copy of the shared material.
+        public Material material { get { if (!own) { own = true; sharedMaterial = new Material { color = sharedMaterial.color }; } return sharedMaterial; } }
+        bool own;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
     }
