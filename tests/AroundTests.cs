@@ -51,8 +51,7 @@ public class AroundTests
         Assert.Equal(items, string.Join(";", Backpack.main.slots.Where(s => s.item.count > 0).Select(s => s.id + s.item.dropD.title + s.item.count)));
         Host.Click("OptionsButton");
         Assert.False(Play.Find("SfxToggle").GetComponent<Toggle>().isOn);
-        foreach (BlockMB b in UnityEngine.Object.FindObjectsOfType<BlockMB>()) UnityEngine.Object.Destroy(b.gameObject);
-        Host.Wait(0.1f);
+        Play.ClearField();
         Application.Quit();
         Play.Start(keepSave: true);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<BlockMB>());
@@ -262,7 +261,7 @@ public class AroundTests
         BlockCreator.instance.minBlocksCount = 5;
         for (int i = 0; i < 3; i++) Host.Key("Z");
         Host.Click("StormAdButton");
-        foreach (BlockMB b in UnityEngine.Object.FindObjectsOfType<BlockMB>()) UnityEngine.Object.Destroy(b.gameObject);
+        Play.ClearField();
         var frames = new System.Threading.Thread(() => Host.Wait(1)) { IsBackground = true };
         frames.Start();
         Assert.True(frames.Join(20000));

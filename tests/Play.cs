@@ -47,6 +47,9 @@ public static class Play
         value == null || value is string || value is Array || value.GetType().IsValueType || value.GetType().GetConstructor(Type.EmptyTypes) == null
             ? value : Activator.CreateInstance(value.GetType());
 
+    /// <summary>Destroys every block and power-up on the field, as shots that break them all would.</summary>
+    public static void ClearField() { foreach (GameObject b in BlockCreator.instance.blocks.Where(b => b != null).ToList()) UnityEngine.Object.Destroy(b); Host.Wait(0.1f); }
+
     public static GameObject Find(string name) => Host.Find(name);
     public static string Text(string name) => Find(name).GetComponent<Text>().text;
 }

@@ -19,7 +19,6 @@ public class PlayTests
     }
     // New things move one row down on their first frames, as a freshly spawned row does.
     static GameObject Make(GameObject sample, float x, float y) => UnityEngine.Object.Instantiate(sample, new Vector3(x, y + 1, 0), Quaternion.identity);
-    static void ClearField() { foreach (GameObject b in Blocks) UnityEngine.Object.Destroy(b); Host.Wait(0.1f); }
 
     // Holds the drag on the playground at a world point, as the player aims before letting go.
     static PointerEventData Aim(float x, float y)
@@ -61,7 +60,7 @@ public class PlayTests
     public void AimLineFollowsTheBallsAndTheTurretRollsToWhereTheFirstLanded()
     {
         Play.Start();
-        ClearField();
+        Play.ClearField();
         PointerEventData data = Aim(1.5f, 8);
         LineRenderer line = Play.Find("LaserAim").GetComponent<LineRenderer>();
         var aim = Enumerable.Range(1, line.positionCount - 1).Select(i => (Vector2)line.GetPosition(i)).ToList();
@@ -86,7 +85,7 @@ public class PlayTests
         Assert.NotNull(Play.Find("BotPanel"));
 
         // Into the inner corner of the left wall and the ceiling: the balls come back and the next wave starts.
-        ClearField();
+        Play.ClearField();
         Host.Drag("Playground", "0.5,9");
         Host.Wait(5);
         Assert.Equal("3/3", Play.Text("ScoreText"));
@@ -96,7 +95,7 @@ public class PlayTests
     public void LaserModuleBurnsTheAimedBlocksAndBallsHurtByKind()
     {
         Play.Start();
-        ClearField();
+        Play.ClearField();
         SaveLoad.Instance.loadingData.abilitiesData.Find(a => a.idIndex == (int)AbilityType.laser2).level = 1;
         BlockMB aimed = NewBlock(2, 6, 50), aside = NewBlock(6, 6, 50);
         Host.Wait(0.5f);
@@ -119,7 +118,7 @@ public class PlayTests
     public void BlocksCrackDropIntoTheBackpackAndHurtThePlatform()
     {
         Play.Start();
-        ClearField();
+        Play.ClearField();
         BlockMB block = NewBlock(3, 5, 8);
         block.Hp = 5;
         Assert.Equal(new[] { true, false, false }, new[] { block.cracks75.enabled, block.cracks50.enabled, block.cracks25.enabled });
@@ -168,7 +167,7 @@ public class PlayTests
     public void ADropWithNoRoomWaitsForADragThatFreesASlot()
     {
         Play.Start();
-        ClearField();
+        Play.ClearField();
         Backpack.main.AddItem(Content.Item("Stone"), 100000, out int left);
         Assert.True(left > 0);
         NewBlock(3, 5, 1).DestroyVisual();
@@ -186,7 +185,7 @@ public class PlayTests
     public void PowerUpsAddABallTurnTheBallAndLightOrBlowUpBlocks()
     {
         Play.Start();
-        ClearField();
+        Play.ClearField();
         GameObject[] ups = BlockCreator.instance.powerUps;
         Make(ups[0], 4, 3);
         Make(ups[2], 4, 4);
