@@ -1,5 +1,0 @@
-using System.Xml.Serialization;
-using UnityEditor;
-using UnityEngine;
-using UnityEditor.Callbacks;
-using GooglePlayGames.OurUtils;
