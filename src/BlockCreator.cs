@@ -78,10 +78,10 @@ public class BlockCreator : MonoBehaviour
                 blocksOnly.Add(item);
             }
         }
-        int third = blocksOnly.Count/4;
+        int quarter = blocksOnly.Count/4;
         int exploded = 0;
 
-        while (exploded < third && blocksOnly.Count > 0)
+        while (exploded < quarter && blocksOnly.Count > 0)
         {
             int i = Random.Range(0, blocksOnly.Count);
             if (blocksOnly[i] != null && blocksOnly[i].GetComponent<BlockMB>() != null)

@@ -92,8 +92,8 @@ public class BlockMB : SolidThingBreakable
                     j++;
 
                     Backpack.main.AddItem(blockD.drops[i], 1, out cantFitlItemsNumber);
-                    GameObject a = Instantiate(dropSample, transform.position, Quaternion.identity);
-                    drop = a.GetComponent<Drop>();
+                    GameObject dropObject = Instantiate(dropSample, transform.position, Quaternion.identity);
+                    drop = dropObject.GetComponent<Drop>();
                     drop.dropD = blockD.drops[i];
                     drop.extraWaitTime = 0.3f * j;
                     drop.UpdateVisual();

@@ -112,8 +112,8 @@ public class Drop : MonoBehaviour
 
         if (hp <= 0)
         {
-            GameObject a = Instantiate(vfx, transform.position, Quaternion.identity);
-            a.AddComponent<VFX>();
+            GameObject vfxObject = Instantiate(vfx, transform.position, Quaternion.identity);
+            vfxObject.AddComponent<VFX>();
             SoundManager.PlaySFX(Backpack.main.sfx);
             Destroy(gameObject);
         }

@@ -7,31 +7,31 @@ using UnityEngine.UI;
 
 public class ForeignTextUI : MonoBehaviour
 {
-    Text textMesh;
+    Text uiText;
     string startString;
 
     void Awake()
     {
-        textMesh = GetComponent<Text>();
+        uiText = GetComponent<Text>();
     }
 
     private void Start()
     {
-        startString = textMesh.text;
+        startString = uiText.text;
         Language.LangEvent.AddListener(LoadString);
         LoadString();
     }
 
     void LoadString()
     {
-        textMesh.text = Language.instance.GetString(startString);
+        uiText.text = Language.instance.GetString(startString);
     }
 
     public void UpdateText()
     {
         // Whatever text is showing now becomes the new key, so assign the untranslated text first
         // and then call this.
-        startString = textMesh.text;
+        startString = uiText.text;
         LoadString();
     }
 }

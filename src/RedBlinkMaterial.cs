@@ -4,27 +4,27 @@ using UnityEngine;
 
 public class RedBlinkMaterial : MonoBehaviour {
 
-  Material spriteR;
+  Material material;
 
   Color startColor;
   public float speed = 0.1f;
 
   void Start () {
 
-    spriteR = GetComponent<MeshRenderer> ().material;
+    material = GetComponent<MeshRenderer> ().material;
 
-    startColor = spriteR.color;
+    startColor = material.color;
   }
 
   IEnumerator IBlink (Color colorBlink) {
     for (float t = 0f; t <= 1; t += speed) {
 
-      spriteR.color = Color.Lerp (spriteR.color, colorBlink, t);
+      material.color = Color.Lerp (material.color, colorBlink, t);
       yield return null;
     }
     for (float t = 0f; t <= 1; t += speed) {
 
-      spriteR.color = Color.Lerp (spriteR.color, startColor, t);
+      material.color = Color.Lerp (material.color, startColor, t);
       yield return null;
 
     }

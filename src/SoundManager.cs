@@ -99,9 +99,9 @@ public class SoundManager : MonoBehaviour
         if (instance != null && instance.sfxToggle.toggle && clips != null && clips.Length > 0)
         {
             // The int Range excludes its upper bound, so the index is 0 to Length-1.
-            int clip = Random.Range(0, clips.Length);
+            int clipIndex = Random.Range(0, clips.Length);
 
-            ASource.PlayOneShot(clips[clip]);
+            ASource.PlayOneShot(clips[clipIndex]);
 
         }
     }

@@ -14,10 +14,10 @@ public class SpriteFixedSize : MonoBehaviour
         if (GetComponent<SpriteRenderer>().sprite != null)
         {
             //Get sprite size in units:
-            Bounds s = GetComponent<SpriteRenderer>().sprite.bounds;
+            Bounds spriteBounds = GetComponent<SpriteRenderer>().sprite.bounds;
 
             //Calculate target scale:
-            float targetScale = targetHeight / s.size.y;
+            float targetScale = targetHeight / spriteBounds.size.y;
 
             transform.localScale = new Vector3(targetScale, targetScale, targetScale);
         }

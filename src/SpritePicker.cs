@@ -8,20 +8,20 @@ using UnityEngine.U2D;
 public class SpritePicker : MonoBehaviour
 {
     public SpriteAtlas atlas;
-    SpriteRenderer sprite;
+    SpriteRenderer spriteRenderer;
 
     private void Awake()
     {
-        sprite = GetComponent<SpriteRenderer>();
-        string name = sprite.sprite.name;
+        spriteRenderer = GetComponent<SpriteRenderer>();
+        string spriteName = spriteRenderer.sprite.name;
 
         if(atlas == null)
         {
-            sprite.sprite = AtlasManager.Gui.GetSprite(name);
+            spriteRenderer.sprite = AtlasManager.Gui.GetSprite(spriteName);
         }
         else
         {
-            sprite.sprite = atlas.GetSprite(name);
+            spriteRenderer.sprite = atlas.GetSprite(spriteName);
         }
     }
 }

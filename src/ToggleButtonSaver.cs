@@ -15,7 +15,7 @@ public class ToggleButtonSaver : MonoBehaviour
         toggle = GetComponent<Toggle>();
 
         toggleData.toggle = toggle.isOn;
-        toggle.onValueChanged.AddListener((bool a) => { Save(); });
+        toggle.onValueChanged.AddListener((bool isOn) => { Save(); });
     }
 
     void Start()

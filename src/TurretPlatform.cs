@@ -106,19 +106,19 @@ public class TurretPlatform : MonoBehaviour
 
     public void RepairAllPlatforms()
     {
-        int go;
+        int repairCount;
 
         // Caps repairs at the array size: a maximum HP of 10 with 6 slots repairs slots 0 to 5.
         if(MaximumHp > protections.Length)
         {
-            go = protections.Length;
+            repairCount = protections.Length;
         }
         else
         {
-            go = MaximumHp;
+            repairCount = MaximumHp;
         }
 
-        for (int i = 0; i < go; i++)
+        for (int i = 0; i < repairCount; i++)
         {
             if (protections[i] != null)
             {
