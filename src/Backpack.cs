@@ -143,29 +143,29 @@ public class Backpack : MonoBehaviour
         tag = "BackPack";
 
         int i = 0;
-        int j = 0;
+        int slotId = 0;
 
         for (i = 0; i < ySize; i++)
         {
             for (int k = 0; k < xSize; k++)
             {
-                j++;
+                slotId++;
                 GameObject realSlot = Instantiate(slotSample, new Vector3(k, -i, zoffsetSlots), Quaternion.identity);
                 GameObject blockedSlot = Instantiate(blockedSlotSample, new Vector3(k, -i, zoffsetSlots), Quaternion.identity);
 
                 this.slots.Add(realSlot.GetComponent<SlotMB>());
 
-                realSlot.GetComponent<SlotMB>().id = j;
+                realSlot.GetComponent<SlotMB>().id = slotId;
                 realSlot.transform.SetParent(slotsGroup.transform, false);
                 blockedSlot.transform.SetParent(blockedSlotsGroup.transform, false);
-                realSlot.transform.name = "InventorySlot" + j.ToString();
+                realSlot.transform.name = "InventorySlot" + slotId.ToString();
 
 
             }
         }
 
-        var test = GameObject.FindObjectsOfType<SlotMB>();
-        foreach (var item in test)
+        var sceneSlots = GameObject.FindObjectsOfType<SlotMB>();
+        foreach (var item in sceneSlots)
         {
             if (!slots.Contains(item))
             {
@@ -233,7 +233,7 @@ public class Backpack : MonoBehaviour
 
         }
 
-        int _addCount = addCount;
+        int remainingCount = addCount;
         //search for items in backpack
         for (int i = 0; i < slots.Count; i++)
         {
@@ -244,10 +244,10 @@ public class Backpack : MonoBehaviour
                 {
                     if (item.dropD == addItem && item.count < item.dropD.maxStack) //and not full
                     {
-                        if (_addCount <= item.dropD.maxStack - item.count)  // adding all,  check if enough space
+                        if (remainingCount <= item.dropD.maxStack - item.count)  // adding all,  check if enough space
                         {
-                            item.count += _addCount;
-                            _addCount = 0;
+                            item.count += remainingCount;
+                            remainingCount = 0;
 
                             item.textGO.text = item.count.ToString();
                             outOfSpace = 0;
@@ -256,7 +256,7 @@ public class Backpack : MonoBehaviour
                         }
                         else // adding part cos cannot fit all
                         {
-                            _addCount -= (item.dropD.maxStack - item.count);
+                            remainingCount -= (item.dropD.maxStack - item.count);
                             item.count = item.dropD.maxStack;
                             item.textGO.text = item.count.ToString();
                             item.slot.UpdateItemAndSlot();
@@ -279,10 +279,10 @@ public class Backpack : MonoBehaviour
 
                     item.dropD = addItem;
 
-                    if (_addCount <= item.dropD.maxStack)  // adding all,  check if enough space
+                    if (remainingCount <= item.dropD.maxStack)  // adding all,  check if enough space
                     {
-                        item.count = _addCount;
-                        _addCount = 0;
+                        item.count = remainingCount;
+                        remainingCount = 0;
 
                         item.textGO.text = item.count.ToString();
                         outOfSpace = 0;
@@ -292,7 +292,7 @@ public class Backpack : MonoBehaviour
                     }
                     else
                     {
-                        _addCount -= item.dropD.maxStack;
+                        remainingCount -= item.dropD.maxStack;
                         item.count = item.dropD.maxStack;
                         item.textGO.text = item.count.ToString();
                         ItemToItemMB(addItem, item);
@@ -307,7 +307,7 @@ public class Backpack : MonoBehaviour
 
         this.InventoryIsFull();
 
-        outOfSpace = _addCount;
+        outOfSpace = remainingCount;
     }
 
     private void ItemToItemMB(DropD item, ItemMB itemMB)
@@ -319,13 +319,13 @@ public class Backpack : MonoBehaviour
 
     }
 
-    private void RemoveItem(DropD RemoveItem)
+    private void RemoveItem(DropD itemToRemove)
     {
         //search for same items in backpack
         for (int i = 0; i < (xSize * ySize); i++)
         {
             ItemMB item = slots[i].item;
-            if (item.dropD != null && item.dropD.id == RemoveItem.id && item.count > 0)
+            if (item.dropD != null && item.dropD.id == itemToRemove.id && item.count > 0)
             {
                 item.count--;
                 item.textGO.text = item.count.ToString();

@@ -49,12 +49,12 @@ public class CraftPanel : MonoBehaviour
     {
         CheckLevelBlock();
     }
-    public void MakeSlots(CraftD craftDs, int level, bool isLevelingUp)
+    public void MakeSlots(CraftD craftD, int level, bool isLevelingUp)
     {
         arrow.SetActive(true);
         if (isLevelingUp)
         {
-            leveledUpAbility = craftDs.abilityType;
+            leveledUpAbility = craftD.abilityType;
             EventManager.OnLevelUp.Invoke();
             for (int i = AbilitiesHolder.instance.craftDs.Count - 1; i >= 0; i--)
             {
@@ -76,51 +76,51 @@ public class CraftPanel : MonoBehaviour
         if (slotsGO != null)
         {
             sprite.enabled = false;
-            foreach (GameObject i in slotsGO)
+            foreach (GameObject slotObject in slotsGO)
             {
-                Destroy(i);
+                Destroy(slotObject);
             }
             slots.Clear();
             slotsGO.Clear();
         }
         CheckLevelBlock();
 
-        StartCoroutine(NextFrame(craftDs, level, isLevelingUp));
+        StartCoroutine(NextFrame(craftD, level, isLevelingUp));
     }
 
 
 
 
-    IEnumerator NextFrame(CraftD craftDs, int level, bool isLevelingUp)
+    IEnumerator NextFrame(CraftD craftD, int level, bool isLevelingUp)
     {
         yield return new WaitForEndOfFrame();
-        if (level < craftDs.ability.Length)
+        if (level < craftD.ability.Length)
         {
-            for (int i = 0; i < craftDs.ability[level].rq.Length; i++)
+            for (int i = 0; i < craftD.ability[level].rq.Length; i++)
             {
                 if (isLevelingUp)
                 {
                     int id = AbilitieTreeSlot.IDFormulaForSlots(activeAbilitySlot.aData.idIndex, i);
                     SlotMB.GetLoadDataById(id).count = 0;
-                    SlotMB.GetLoadDataById(id).itemId = craftDs.ability[level].rq[i].dropD.id;
+                    SlotMB.GetLoadDataById(id).itemId = craftD.ability[level].rq[i].dropD.id;
                 }
 
-                GameObject a = Instantiate(slotSample, new Vector3((transform.position.x + transform.localScale.x * (i - craftDs.ability[level].rq.Length * .5f + .5f)), transform.position.y, transform.position.z), Quaternion.identity, transform);
+                GameObject slotObject = Instantiate(slotSample, new Vector3((transform.position.x + transform.localScale.x * (i - craftD.ability[level].rq.Length * .5f + .5f)), transform.position.y, transform.position.z), Quaternion.identity, transform);
 
-                slotsGO.Add(a);
+                slotsGO.Add(slotObject);
 
-                SlotMBCraft b = a.GetComponent<SlotMBCraft>();
-                slots.Add(b);
+                SlotMBCraft craftSlot = slotObject.GetComponent<SlotMBCraft>();
+                slots.Add(craftSlot);
 
-                b.item.TurnOn();
-                b.number = i;
-                b.countForCraft = craftDs.ability[level].rq[i].count;
-                b.aSlot = activeAbilitySlot;
-                b.id = AbilitieTreeSlot.IDFormulaForSlots(b.aSlot.aData.idIndex, i);
-                b.CheckIfDone();
+                craftSlot.item.TurnOn();
+                craftSlot.number = i;
+                craftSlot.countForCraft = craftD.ability[level].rq[i].count;
+                craftSlot.aSlot = activeAbilitySlot;
+                craftSlot.id = AbilitieTreeSlot.IDFormulaForSlots(craftSlot.aSlot.aData.idIndex, i);
+                craftSlot.CheckIfDone();
             }
 
-            sprite.size = new Vector2(craftDs.ability[level].rq.Length + xSize, ySize);
+            sprite.size = new Vector2(craftD.ability[level].rq.Length + xSize, ySize);
             sprite.enabled = true;
             MakeText();
         }
@@ -134,16 +134,16 @@ public class CraftPanel : MonoBehaviour
             {
                 abilities = activeAbilitySlot.transform.parent.GetComponentsInChildren<AbilitieTreeSlot>();
             }
-            foreach (AbilitieTreeSlot a in abilities)
+            foreach (AbilitieTreeSlot abilitySlot in abilities)
             {
-                if (SaveLoad.Instance.loadingData.levelData.playerLevel >= a.craftDLevels.playerLevelRequire)
+                if (SaveLoad.Instance.loadingData.levelData.playerLevel >= abilitySlot.craftDLevels.playerLevelRequire)
                 {
-                    a.toggle.interactable = true;
-                    a.UpdateVisual();
+                    abilitySlot.toggle.interactable = true;
+                    abilitySlot.UpdateVisual();
                 }
                 else
                 {
-                    a.toggle.interactable = false;
+                    abilitySlot.toggle.interactable = false;
                 }
             }
         }
@@ -155,12 +155,12 @@ public class CraftPanel : MonoBehaviour
         {
             header.text = activeAbilitySlot.craftDLevels.header;
             body.text = activeAbilitySlot.craftDLevels.body;
-            int level = activeAbilitySlot.craftDLevels.Results[0];
+            int startingValue = activeAbilitySlot.craftDLevels.Results[0];
 
             if (activeAbilitySlot.aData.level == 0)
             {
 
-                currentLevelValue.text = level.ToString() + " " + activeAbilitySlot.craftDLevels.unit;
+                currentLevelValue.text = startingValue.ToString() + " " + activeAbilitySlot.craftDLevels.unit;
             }
             else
             {

@@ -33,13 +33,13 @@ public class GoldCounter : MonoBehaviour
 
     static void UpdateTexts(int value)
     {
-        foreach (var item in instances)
+        foreach (var counter in instances)
         {
             // Destroyed counters stay in the list until the next counter wakes, but compare equal to
             // null, so they are skipped.
-            if (item != null)
+            if (counter != null)
             {
-                item.text.text = value.ToString();
+                counter.text.text = value.ToString();
             }
         }
     }
