@@ -71,14 +71,12 @@ public class LaserAim : MonoBehaviour
 
 	public static RaycastHit2D CastHit (Vector2 _pos, Vector2 _dir) 
 	{
-		var hit = Physics2D.Raycast (_pos, _dir, distance, LaserAim.blocks);
-		return hit;
+		return Physics2D.Raycast (_pos, _dir, distance, LaserAim.blocks);
     }
 
 	public static RaycastHit2D CastHit(Vector2 _pos, Vector2 _dir, int layer) 
 	{
-		var hit = Physics2D.Raycast(_pos, _dir, distance, layer);
-		return hit;
+		return Physics2D.Raycast(_pos, _dir, distance, layer);
 	}
 
 	public Vector3 MinusRadius(Vector3 Pos, Vector3 Hit, Vector3 N)

@@ -11,13 +11,13 @@ public class RandomObjectSpawner : MonoBehaviour {
 
   IEnumerator SprayObjectSpawn (float time) {
     yield return new WaitForSeconds (time);
-    GameObject newGo = Instantiate (sample, new Vector3 (sample.transform.position.x - Random.Range (-xSpray, xSpray), sample.transform.position.y - Random.Range (-ySpray, ySpray), sample.transform.position.z), Quaternion.identity) as GameObject;
+    GameObject newGo = Instantiate (sample, new Vector3 (sample.transform.position.x - Random.Range (-xSpray, xSpray), sample.transform.position.y - Random.Range (-ySpray, ySpray), sample.transform.position.z), Quaternion.identity);
     newGo.SetActive (true);
 
   }
 
   void SprayObjectSpawnMethod () {
-    GameObject newGo = Instantiate (sample, new Vector3 (sample.transform.position.x - Random.Range (-xSpray, xSpray), sample.transform.position.y - Random.Range (-ySpray, ySpray), sample.transform.position.z), Quaternion.identity, this.transform) as GameObject;
+    GameObject newGo = Instantiate (sample, new Vector3 (sample.transform.position.x - Random.Range (-xSpray, xSpray), sample.transform.position.y - Random.Range (-ySpray, ySpray), sample.transform.position.z), Quaternion.identity, this.transform);
     newGo.SetActive (true);
   }
   void OnEnable () {

@@ -85,8 +85,7 @@ public class Roulette : MonoBehaviour {
       sum += item.chance;
     }
 
-    var length = chanceObjects.Length;
-    if (length > 0) {
+    if (chanceObjects.Length > 0) {
       foreach (GameObject go in chanceObjects) {
         Destroy (go);
       }
@@ -97,7 +96,7 @@ public class Roulette : MonoBehaviour {
     float newNumb = 0;
 
     for (int i = 0; i < chanceObjects.Length; i++) {
-      chanceObjects[i] = Instantiate (sample, sample.transform.position, Quaternion.identity, chancesGroup) as GameObject;
+      chanceObjects[i] = Instantiate (sample, sample.transform.position, Quaternion.identity, chancesGroup);
       chanceObjects[i].SetActive (true);
     }
     for (int i = chanceObjects.Length - 1; i >= 0; i--) {

@@ -13,7 +13,7 @@ public class TextSpawner : MonoBehaviour {
 	}
 
 	public static void Spawn (Vector3 spawnPos) {
-		GameObject newGameObject = Instantiate(go) as GameObject;
+		GameObject newGameObject = Instantiate(go);
 		newGameObject.transform.position = spawnPos;
 		newGameObject.AddComponent<TextSpawner>();
 	}

@@ -204,14 +204,14 @@ public class Turret : MonoBehaviour {
   }
 
   void MoveToNewPoint () {
-    Vector3 newPos = (Vector3) Vector2.MoveTowards (transform.position, NextPoint, instance.ballSpeed * Time.deltaTime);
+    Vector3 newPos = Vector2.MoveTowards (transform.position, NextPoint, instance.ballSpeed * Time.deltaTime);
     transform.position = newPos;
   }
 
   void AddMaximumSpheres () {
     if (sphereBullets.Count < MaximumBalls) {
       for (int i = sphereBullets.Count; i < MaximumBalls; i++) {
-        GameObject newSphereBullet = Instantiate (sphereBulletSample, new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity) as GameObject;
+        GameObject newSphereBullet = Instantiate (sphereBulletSample, new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity);
         newSphereBullet.SetActive (false);
         sphereBullets.Add (newSphereBullet);
         bulletBalls.Add (newSphereBullet.GetComponent<BulletBall> ());
