@@ -12,7 +12,7 @@ public class DynamitMB : SolidThingBreakable
 
     public void Explode()
     {
-        Collider2D[] collider2Ds = Physics2D.OverlapCircleAll(transform.position, radius, 1 << 10);
+        Collider2D[] collider2Ds = Physics2D.OverlapCircleAll(transform.position, radius, LaserAim.blocks);
 
         for (int i = 0; i < collider2Ds.Length; i++)
         {

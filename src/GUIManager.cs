@@ -148,7 +148,7 @@ public class GUIManager : MonoBehaviour
             }
             nextWaveButton.gameObject.SetActive(true);
             rightPanel.SetActive(true);
-            if (Turret.instance.turretState == default(TurretStates))
+            if (Turret.instance.turretState == TurretStates.Ready)
             {
                 AbilitiesOn(true);
             }

@@ -46,7 +46,7 @@ public class SlotMBCraft : SlotMB
         else
         {
             item.textGO.text = item.count.ToString() + "/" + countForCraft;
-            item.imageGO.color = new Color(1,1,1,1);
+            item.imageGO.color = Color.white;
         }
     }
 
